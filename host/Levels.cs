@@ -1,0 +1,138 @@
+// The game's levels as the host builds them: only the objects that the scripts look up, are handed in their public
+// fields or find by name, with blank placeholder textures, fonts and sounds (level indices as in globals.cs).
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public static class Levels
+{
+	public const int c_level_count = 23;
+
+	// the styles that the game's GUI names
+	static readonly string[] s_style_names = {
+		"box_2", "box_2_empty", "button_small", "button_small_grid", "button_selected", "button_clear", "button_clear_icon",
+		"button_hidden_icon", "button_selected_icon", "button_small_icon", "button_small_left", "button_small_left_selected",
+		"icon_zeus_accept", "text_2", "text_small", "text_small_2", "text_small_left", "text_small_right", "text_small_666",
+		"text_small_left_666", "text_small_right_666"
+	};
+
+	// sets the engine up and loads the first level
+	public static void Start(int level, string prefs_file, int seed)
+	{
+		Application.s_level_count = c_level_count;
+		UnityEngine.Random.InitState(seed);
+		PlayerPrefs.SetStorageFile(prefs_file);
+		Engine.s_level_builder = Build;
+		Engine.LoadLevelNow(level, false);
+	}
+
+	static void Build(int level)
+	{
+		switch (level)
+		{
+			case 0: Splash(); break;
+			case 1: MainMenu(); break;
+			default: Console.WriteLine("level " + level + " holds nothing yet"); break;
+		}
+	}
+
+	public static GUISkin Skin()
+	{
+		GUISkin skin = new GUISkin();
+		skin.name = "air_attack_skin";
+		GUIStyle[] styles = new GUIStyle[s_style_names.Length];
+		for (int i = 0; i < styles.Length; i++)
+		{
+			styles[i] = new GUIStyle();
+			styles[i].name = s_style_names[i];
+		}
+		skin.customStyles = styles;
+		return skin;
+	}
+
+	static Texture Tex(string name)
+	{
+		Texture2D tex = new Texture2D(1, 1);
+		tex.name = name;
+		return tex;
+	}
+
+	static Texture[] Textures(string name, int count)
+	{
+		Texture[] res = new Texture[count];
+		for (int i = 0; i < count; i++)
+			res[i] = Tex(name + "_" + i);
+		return res;
+	}
+
+	// hands every empty public field of a game script its placeholder: textures, fonts, sounds, GUI textures, the skin
+	static T Fill<T>(T script, GUISkin skin) where T : Component
+	{
+		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+		{
+			object value = f.GetValue(script);
+			if (value != null && !(value is UnityEngine.Object && !(UnityEngine.Object)value))
+				continue;
+			if (f.FieldType == typeof(Texture))
+				f.SetValue(script, Tex(f.Name));
+			else if (f.FieldType == typeof(Font))
+				f.SetValue(script, new Font(f.Name));
+			else if (f.FieldType == typeof(GUISkin))
+				f.SetValue(script, skin);
+			else if (f.FieldType == typeof(AudioSource) || f.FieldType == typeof(GUITexture))
+			{
+				GameObject child = new GameObject(f.Name);
+				child.transform.parent = script.transform;
+				f.SetValue(script, child.AddComponent(f.FieldType));
+			}
+		}
+		return script;
+	}
+
+	static GameObject Music()
+	{
+		GameObject music = new GameObject("Music");
+		AudioSource source = music.AddComponent<AudioSource>();
+		source.clip = new AudioClip("music", 120f);
+		source.loop = true;
+		source.playOnAwake = true;
+		return music;
+	}
+
+	// level 0: the splash screens, then the main menu
+	static void Splash()
+	{
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		gui_splash_screen splash = new GameObject("splash_screen").AddComponent<gui_splash_screen>();
+		splash.splash_textures = new SplashTextureInfo[2];
+		for (int i = 0; i < 2; i++)
+		{
+			splash.splash_textures[i] = new SplashTextureInfo();
+			splash.splash_textures[i].splash_texture = Tex("splash_" + (i + 1));
+		}
+		Fill(splash, Skin());
+	}
+
+	// level 1: the main menu with its settings panel, and the music
+	static void MainMenu()
+	{
+		GUISkin skin = Skin();
+		GameObject menu = new GameObject("main_menu");
+		gui_main_menu main = menu.AddComponent<gui_main_menu>();
+		main.green_textures = Textures("green_texture", 2);
+		main.siberia_textures = Textures("siberia_texture", 2);
+		main.egypt_textures = Textures("egypt_texture", 2);
+		main.sea_textures = Textures("sea_texture", 3);
+		main.green_icons = Textures("green_icon", 2);
+		main.siberia_icons = Textures("siberia_icon", 2);
+		main.egypt_icons = Textures("egypt_icon", 2);
+		main.sea_icons = Textures("sea_icon", 2);
+		Fill(main, skin);
+		gui_settings settings = menu.AddComponent<gui_settings>();
+		settings.buttons_layout_list = Textures("buttons_layout", 5);
+		Fill(settings, skin);
+		Music();
+	}
+}
