@@ -34,25 +34,6 @@ namespace UnityEngine
 			get { return new Bounds(transform.position, Vector3.zero); }
 		}
 
-		// in Unity 3 the nearest point on the bounding box
-		public Vector3 ClosestPointOnBounds(Vector3 position)
-		{
-			Bounds b = bounds;
-			return Vector3.Max(b.min, Vector3.Min(b.max, position));
-		}
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			hitInfo = new RaycastHit();
-			Vector3 dir = ray.direction.normalized;
-			float t;
-			Vector3 normal;
-			if (!IntersectRay(ray.origin, dir, out t, out normal) || t > distance)
-				return false;
-			hitInfo.Set(this, ray.origin + dir * t, normal, t);
-			return true;
-		}
-
 		internal bool IsLive()
 		{
 			return !m_destroyed && m_enabled && gameObject.m_active && !gameObject.m_destroyed;

@@ -1,5 +1,4 @@
-// Stand-in for Unity's Physics: raycasts and overlap tests against box and sphere colliders, the rigidbody step,
-// and the trigger and collision messages between overlapping colliders (RaycastHit, Collision, ContactPoint).
+// Stand-in for Unity's Physics (raycasts, overlaps, rigidbody step, trigger/collision messages), RaycastHit, Collision, ContactPoint.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -140,17 +139,6 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask);
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
-		{
-			return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
-		}
-
 		static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			List<RaycastHit> res = new List<RaycastHit>();
@@ -183,11 +171,6 @@ namespace UnityEngine
 					res.Add(c);
 			}
 			return res.ToArray();
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers)
-		{
-			return OverlapSphere(position, radius, layerMask).Length > 0;
 		}
 
 		// ----------------------------------------------------------------------------------------------------------
@@ -242,7 +225,7 @@ namespace UnityEngine
 			{
 				bounds[i] = cols[i].bounds;
 				Rigidbody rb = cols[i].attachedRigidbody;
-				bodies[i] = rb != null && rb.detectCollisions ? rb : null;
+				bodies[i] = rb;
 			}
 			int[] order = new int[n];
 			for (int i = 0; i < n; i++)

@@ -1,5 +1,4 @@
-// Stand-in for Unity's rendering types (Renderer, MeshRenderer, Material, Shader, Mesh, MeshFilter, Light, Gizmos):
-// they hold their values and draw nothing.
+// Stand-in for Unity's Renderer, MeshRenderer, Material, Shader, Mesh, MeshFilter, Light and Gizmos: values held, nothing drawn.
 using System;
 using System.Collections.Generic;
 

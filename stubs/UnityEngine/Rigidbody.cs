@@ -27,14 +27,11 @@ namespace UnityEngine
 		public float angularDrag = 0.05f;
 		public bool useGravity = true;
 		public bool isKinematic = false;
-		public bool freezeRotation = false;
-		public bool detectCollisions = true;
 		public float maxAngularVelocity = 7f;
 		public RigidbodyInterpolation interpolation = RigidbodyInterpolation.None;
 
 		// forces added since the last step, as accelerations and velocity changes
 		[NonSerialized] Vector3 m_accel, m_dv, m_ang_accel, m_ang_dv;
-		[NonSerialized] bool m_sleeping;
 
 		public Vector3 position
 		{
@@ -147,23 +144,6 @@ namespace UnityEngine
 			AddForce((dist > 0f ? d / dist : Vector3.up) * (explosionForce * scale), mode);
 		}
 
-		public void Sleep()
-		{
-			m_sleeping = true;
-			velocity = Vector3.zero;
-			angularVelocity = Vector3.zero;
-		}
-
-		public void WakeUp()
-		{
-			m_sleeping = false;
-		}
-
-		public bool IsSleeping()
-		{
-			return m_sleeping;
-		}
-
 		void Add(ref Vector3 accel, ref Vector3 dv, Vector3 v, ForceMode mode)
 		{
 			float m = mass > 0f ? mass : 1f;
@@ -174,7 +154,6 @@ namespace UnityEngine
 				case ForceMode.Impulse: dv += v / m; break;
 				default: dv += v; break;
 			}
-			m_sleeping = false;
 		}
 
 		// one physics step; kinematic bodies are moved only by their transform
@@ -185,16 +164,12 @@ namespace UnityEngine
 				m_accel = m_dv = m_ang_accel = m_ang_dv = Vector3.zero;
 				return;
 			}
-			if (m_sleeping)
-				return;
 			velocity += m_accel * dt + m_dv;
 			if (useGravity)
 				velocity += Physics.gravity * dt;
 			velocity *= Mathf.Clamp01(1f - drag * dt);
 			angularVelocity += m_ang_accel * dt + m_ang_dv;
 			angularVelocity *= Mathf.Clamp01(1f - angularDrag * dt);
-			if (freezeRotation)
-				angularVelocity = Vector3.zero;
 			if (angularVelocity.magnitude > maxAngularVelocity)
 				angularVelocity = angularVelocity.normalized * maxAngularVelocity;
 			m_accel = m_dv = m_ang_accel = m_ang_dv = Vector3.zero;
