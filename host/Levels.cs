@@ -32,7 +32,14 @@ public static class Levels
 		{
 			case 0: Splash(); break;
 			case 1: MainMenu(); break;
-			default: Console.WriteLine("level " + level + " holds nothing yet"); break;
+			default:
+				if (level % 2 == 0 && level >= 4 && level <= 20)
+					LoadingScreen();
+				else if (level % 2 == 1 && level >= 5 && level <= 21)
+					Mission(level);
+				else
+					Console.WriteLine("level " + level + " holds nothing yet");
+				break;
 		}
 	}
 
@@ -115,6 +122,18 @@ public static class Levels
 		Fill(splash, Skin());
 	}
 
+	// levels 4, 6 ... 20: the loading screen before each mission
+	static void LoadingScreen()
+	{
+		Fill(new GameObject("loading_screen").AddComponent<gui_loading_screen>(), Skin());
+	}
+
+	// levels 5, 7 ... 21: a mission
+	static void Mission(int level)
+	{
+		new GameObject("globals").AddComponent<globals>();
+	}
+
 	// level 1: the main menu with its settings panel, and the music
 	static void MainMenu()
 	{
@@ -130,9 +149,13 @@ public static class Levels
 		main.egypt_icons = Textures("egypt_icon", 2);
 		main.sea_icons = Textures("sea_icon", 2);
 		Fill(main, skin);
+		main.debug_texture.texture = Tex("debug_texture");
+		main.debug_texture.transform.localScale = Vector3.zero;
+		main.debug_texture.pixelInset = new Rect(50, 420, 220, 50);
 		gui_settings settings = menu.AddComponent<gui_settings>();
 		settings.buttons_layout_list = Textures("buttons_layout", 5);
 		Fill(settings, skin);
+		Fill(new GameObject("achievements").AddComponent<Achievements>(), skin);
 		Music();
 	}
 }

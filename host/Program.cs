@@ -186,6 +186,10 @@ public static class Program
 			if (!string.IsNullOrEmpty(call.texture))
 				sb.Append(" [" + call.texture + "]");
 			sb.Append(" " + RectText(call.rect));
+			if (call.kind == "HorizontalSlider")
+				sb.Append(" value " + F(call.value));
+			if (call.on)
+				sb.Append(" (on)");
 			if (!call.enabled)
 				sb.Append(" (disabled)");
 			Console.WriteLine(sb.ToString());
@@ -197,8 +201,14 @@ public static class Program
 						GUIText text = e as GUIText;
 						GUITexture tex = e as GUITexture;
 						if (e.enabled && ((text && !string.IsNullOrEmpty(text.text)) || (tex && tex.texture)))
-							Console.WriteLine(e.GetType().Name + " " + go.name + (text ? " \"" + text.text + "\"" : "") + (tex && tex.texture ? " [" + tex.texture.name + "]" : "") + " " + RectText(e.GetScreenRect()));
+							Console.WriteLine(e.GetType().Name + " " + go.name + (text ? " \"" + text.text + "\"" : "") + (tex && tex.texture ? " [" + tex.texture.name + "]" : "") + " " + RectText(GuiRect(e.GetScreenRect())));
 					}
+	}
+
+	// a screen rect (y from the bottom) as GUI rects are given (y from the top)
+	static Rect GuiRect(Rect r)
+	{
+		return new Rect(r.x, Screen.height - r.y - r.height, r.width, r.height);
 	}
 
 	static void PrintObject(Transform t, int depth)

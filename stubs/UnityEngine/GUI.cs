@@ -1,7 +1,6 @@
 // Stand-in for Unity's GUI class (immediate-mode controls answering the frame's events, scroll views) plus the draw list the host prints.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -16,30 +15,6 @@ namespace UnityEngine
 		public string style;	// the style's name
 		public bool on;			// a Toggle's state, the selected SelectionGrid cell
 		public float value;		// a HorizontalSlider's value
-
-		static string F(float v)
-		{
-			return v.ToString("0.##", CultureInfo.InvariantCulture);
-		}
-
-		public override string ToString()
-		{
-			string s = kind;
-			if (text != null)
-				s += " \"" + text.Replace("\n", "\\n") + "\"";
-			if (texture != null)
-				s += " texture=" + texture;
-			s += " (" + F(rect.x) + ", " + F(rect.y) + ", " + F(rect.width) + ", " + F(rect.height) + ")";
-			if (kind == "HorizontalSlider")
-				s += " value=" + F(value);
-			if (on)
-				s += " on";
-			if (!string.IsNullOrEmpty(style))
-				s += " style=" + style;
-			if (!enabled)
-				s += " disabled";
-			return s;
-		}
 	}
 
 	public static class GUI

@@ -61,14 +61,13 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		internal int m_finger_id;
 		internal Vector2 m_position;
 		internal Vector2 m_delta_position;
 		internal float m_delta_time;
 		internal int m_tap_count;
 		internal TouchPhase m_phase;
 
-		public int fingerId { get { return m_finger_id; } }
+		public int fingerId { get { return 0; } }
 		public Vector2 position { get { return m_position; } }
 		public Vector2 deltaPosition { get { return m_delta_position; } }
 		public float deltaTime { get { return m_delta_time; } }

@@ -168,7 +168,7 @@ namespace UnityEngine
 
 		internal static bool IsSerialized(FieldInfo f, bool engine_component)
 		{
-			if (f.IsStatic || f.IsInitOnly || f.IsNotSerialized)
+			if (f.IsStatic || f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0)
 				return false;
 			if (engine_component || f.IsPublic)
 				return true;
