@@ -16,14 +16,15 @@ public static class Levels
 		"text_small_left_666", "text_small_right_666"
 	};
 
-	// sets the engine up and loads the first level
+	// sets the engine up and loads the first level; a level other than the splash screen is loaded as the game
+	// reaches it, by a level load (its scripts get OnLevelWasLoaded)
 	public static void Start(int level, string prefs_file, int seed)
 	{
 		Application.s_level_count = c_level_count;
 		UnityEngine.Random.InitState(seed);
 		PlayerPrefs.SetStorageFile(prefs_file);
 		Engine.s_level_builder = Build;
-		Engine.LoadLevelNow(level, false);
+		Engine.LoadLevelNow(level, level != 0);
 	}
 
 	static void Build(int level)
@@ -36,7 +37,7 @@ public static class Levels
 				if (level % 2 == 0 && level >= 4 && level <= 20)
 					LoadingScreen();
 				else if (level % 2 == 1 && level >= 5 && level <= 21)
-					Mission(level);
+					MissionLevel.Build(level, Skin());
 				else
 					Console.WriteLine("level " + level + " holds nothing yet");
 				break;
@@ -64,7 +65,7 @@ public static class Levels
 		return tex;
 	}
 
-	static Texture[] Textures(string name, int count)
+	internal static Texture[] Textures(string name, int count)
 	{
 		Texture[] res = new Texture[count];
 		for (int i = 0; i < count; i++)
@@ -73,7 +74,7 @@ public static class Levels
 	}
 
 	// hands every empty public field of a game script its placeholder: textures, fonts, sounds, GUI textures, the skin
-	static T Fill<T>(T script, GUISkin skin) where T : Component
+	internal static T Fill<T>(T script, GUISkin skin) where T : Component
 	{
 		foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 		{
@@ -96,7 +97,7 @@ public static class Levels
 		return script;
 	}
 
-	static GameObject Music()
+	internal static GameObject Music()
 	{
 		GameObject music = new GameObject("Music");
 		AudioSource source = music.AddComponent<AudioSource>();
@@ -126,12 +127,6 @@ public static class Levels
 	static void LoadingScreen()
 	{
 		Fill(new GameObject("loading_screen").AddComponent<gui_loading_screen>(), Skin());
-	}
-
-	// levels 5, 7 ... 21: a mission
-	static void Mission(int level)
-	{
-		new GameObject("globals").AddComponent<globals>();
 	}
 
 	// level 1: the main menu with its settings panel, and the music

@@ -240,13 +240,15 @@ public static class Program
 		Console.WriteLine(go.name + (go.active ? "" : " (inactive)") + " at " + go.transform.position + " layer " + go.layer + " tag " + go.tag);
 		foreach (Component c in go.GetComponents(typeof(Component)))
 		{
+			if (c is Transform)
+				continue;
 			Console.WriteLine("  " + c.GetType().Name);
 			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
 				if (f.DeclaringType != typeof(MonoBehaviour))
 					Console.WriteLine("    " + f.Name + " = " + Show(f.GetValue(c)));
 			if (c.GetType().Assembly == typeof(Component).Assembly)
 				foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-					if (p.CanRead && p.GetIndexParameters().Length == 0)
+					if (p.CanRead && p.GetIndexParameters().Length == 0 && p.PropertyType != typeof(Matrix4x4))
 						try
 						{
 							Console.WriteLine("    " + p.Name + " = " + Show(p.GetValue(c, null)));

@@ -285,9 +285,18 @@ namespace UnityEngine
 		public static QualityLevel currentLevel = QualityLevel.Good;
 	}
 
+	// the Xperia Play's touch pad; this machine has none
 	public static class AndroidInput
 	{
 		public static bool secondaryTouchEnabled { get { return false; } }
+		public static int touchCountSecondary { get { return 0; } }
+		public static int secondaryTouchWidth { get { return 0; } }
+		public static int secondaryTouchHeight { get { return 0; } }
+
+		public static Touch GetSecondaryTouch(int index)
+		{
+			throw new IndexOutOfRangeException("Index out of bounds.");
+		}
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

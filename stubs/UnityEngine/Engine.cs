@@ -48,6 +48,18 @@ namespace UnityEngine
 			return res;
 		}
 
+		// turns an object built by the host into a prefab asset: out of the scene, its scripts asleep, ready to be
+		// instantiated (as the objects that scenes hand to scripts as prefabs)
+		public static GameObject MakePrefab(GameObject go)
+		{
+			foreach (Transform t in go.transform.SelfAndDescendants())
+			{
+				t.gameObject.m_prefab = true;
+				s_objects.Remove(t.gameObject);
+			}
+			return go;
+		}
+
 		// every live object of the scene, active or not, in creation order
 		public static GameObject[] AllObjects()
 		{
@@ -97,6 +109,8 @@ namespace UnityEngine
 
 		static void AwakeAndEnable(GameObject go)
 		{
+			if (go.m_prefab)
+				return;
 			foreach (Component c in go.m_components.ToArray())
 			{
 				if (!go.m_active || go.m_destroyed)

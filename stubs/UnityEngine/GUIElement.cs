@@ -27,13 +27,11 @@ namespace UnityEngine
 		public Rect GetScreenRect() { return ScreenRect(); }
 		public Rect GetScreenRect(Camera camera) { return ScreenRect(); }
 
-		// the screen point (y from the bottom) is inside the element, which is enabled on an active object
+		// the screen point (y from the bottom) is inside the element's rect (shown or not, as Unity's HitTest)
 		public bool HitTest(Vector3 screenPosition) { return HitTest(screenPosition, null); }
 
 		public bool HitTest(Vector3 screenPosition, Camera camera)
 		{
-			if (!this || !enabled || !gameObject.active)
-				return false;
 			Rect r = ScreenRect();
 			float x0 = Mathf.Min(r.xMin, r.xMax), x1 = Mathf.Max(r.xMin, r.xMax);
 			float y0 = Mathf.Min(r.yMin, r.yMax), y1 = Mathf.Max(r.yMin, r.yMax);

@@ -8,6 +8,7 @@ namespace UnityEngine
 	{
 		internal List<Component> m_components = new List<Component>();
 		internal bool m_active = true;
+		internal bool m_prefab = false;
 		Transform m_transform;
 
 		public string tag = "Untagged";
@@ -105,6 +106,8 @@ namespace UnityEngine
 					if (needed != null && GetComponent(needed) == null)
 						AddComponent(needed);
 			Component c = (Component)Activator.CreateInstance(type, true);
+			if (c is MonoBehaviour)
+				InitSerializedFields(c, 0);
 			c.m_game_object = this;
 			m_components.Add(c);
 			Engine.ComponentAdded(c);

@@ -127,7 +127,7 @@ namespace UnityEngine
 			GameObject copy = CloneHierarchy(src_go.transform, null, map);
 			copy.name = src_go.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
-				if (pair.Key is Component)
+				if (pair.Key is Component && !(pair.Key is Transform))
 					CopyFields((Component)pair.Key, (Component)pair.Value, map);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
@@ -184,6 +184,30 @@ namespace UnityEngine
 						f.SetValue(dst, CopyValue(f.GetValue(src), map));
 			if (src is Behaviour)
 				((Behaviour)dst).m_enabled = ((Behaviour)src).m_enabled;
+		}
+
+		// as Unity's serializer leaves them: no serialized string, array, list or serializable class is null
+		internal static void InitSerializedFields(object obj, int depth)
+		{
+			if (depth > 7)
+				return;
+			for (Type t = obj.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!IsSerialized(f, false) || f.GetValue(obj) != null || typeof(Object).IsAssignableFrom(f.FieldType) || !IsSerializedType(f.FieldType))
+						continue;
+					if (f.FieldType == typeof(string))
+						f.SetValue(obj, string.Empty);
+					else if (f.FieldType.IsArray)
+						f.SetValue(obj, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+					else if (f.FieldType.IsClass && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object value = Activator.CreateInstance(f.FieldType);
+						if (!f.FieldType.IsGenericType)
+							InitSerializedFields(value, depth + 1);
+						f.SetValue(obj, value);
+					}
+				}
 		}
 
 		static bool IsSerializedType(Type type)

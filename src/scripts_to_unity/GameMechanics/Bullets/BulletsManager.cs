@@ -17,7 +17,7 @@ public class BulletsManager : MonoBehaviour
 	{
 		s_bullet_mng_cnt = 0;
 		s_bullet_mng_list = null;
-		s_active_bullets_array = null;
+		s_active_bullets_array = new bullet[100];
 		s_active_bullets_cnt = 0;
 	}
 

@@ -1,0 +1,355 @@
+// A mission level as the host builds it: one small level holding every kind of gameplay object once, wired as the
+// game's scripts expect (the "1_weapons" registries, the MainCamera, the player with its weapons and HUD, the pause
+// menu). The mission index only chooses names.
+using UnityEngine;
+
+public static class MissionLevel
+{
+	static readonly string[] s_gizmo_dirs = { "green", "green", "siberia", "siberia", "egypt", "egypt", "sea", "sea", "sea" };
+
+	public const int c_player_layer = 10;
+
+	static GameObject Obj(string name, Transform parent, Vector3 local_pos)
+	{
+		GameObject go = new GameObject(name);
+		if (parent)
+			go.transform.parent = parent;
+		go.transform.localPosition = local_pos;
+		return go;
+	}
+
+	static void SetLayer(GameObject go, int layer)
+	{
+		foreach (Transform t in go.GetComponentsInChildren(typeof(Transform), true))
+			t.gameObject.layer = layer;
+	}
+
+	static Texture Tex(string name)
+	{
+		Texture2D tex = new Texture2D(1, 1);
+		tex.name = name;
+		return tex;
+	}
+
+	static AudioSource Sound(string name, Transform parent)
+	{
+		AudioSource source = Obj(name, parent, Vector3.zero).AddComponent<AudioSource>();
+		source.clip = new AudioClip(name, 1f);
+		source.playOnAwake = false;
+		return source;
+	}
+
+	static Material Mat(string name)
+	{
+		Material material = new Material(Shader.Find("Diffuse"));
+		material.name = name;
+		return material;
+	}
+
+	// a legacy particle emitter that emits while emit is on
+	static ParticleEmitter Emitter(string name, Transform parent, float speed)
+	{
+		GameObject go = Obj(name, parent, Vector3.zero);
+		ParticleEmitter emitter = go.AddComponent<ParticleEmitter>();
+		emitter.minEnergy = emitter.maxEnergy = 1.5f;
+		emitter.minEmission = emitter.maxEmission = 0;
+		emitter.localVelocity = new Vector3(0, 0, speed);
+		emitter.useWorldSpace = true;
+		emitter.emit = false;
+		go.AddComponent<ParticleRenderer>();
+		return emitter;
+	}
+
+	// a one-shot particle burst prefab that destroys itself when done
+	static GameObject BurstPrefab(string name)
+	{
+		ParticleEmitter emitter = Emitter(name, null, 0);
+		emitter.minEmission = emitter.maxEmission = 10;
+		emitter.rndVelocity = new Vector3(5, 5, 5);
+		emitter.oneShot = true;
+		emitter.gameObject.AddComponent<ParticleAnimator>().autodestruct = true;
+		return Engine.MakePrefab(emitter.gameObject);
+	}
+
+	static explosion Explosion(string name, Transform parent)
+	{
+		explosion exp = Obj(name, parent, Vector3.zero).AddComponent<explosion>();
+		exp.particle_1 = BurstPrefab(name + "_particle");
+		exp.sound_1 = Sound(name + "_sound", exp.transform);
+		return exp;
+	}
+
+	// a pool of bullets: the bullet template is a scene object that the pool copies and then hides
+	static BulletsManager Pool(string name, Transform parent, int count, float speed, int layer, bool gravity)
+	{
+		GameObject pool_go = Obj(name, parent, Vector3.zero);
+		BulletsManager pool = pool_go.AddComponent<BulletsManager>();
+		pool.bullets_cnt = count;
+		GameObject template = Obj(name + "_bullet", pool_go.transform, Vector3.zero);
+		bullet b = template.AddComponent<bullet>();
+		b.speed = speed;
+		b.gravity = gravity;
+		b.renderer_obj = template.AddComponent<MeshRenderer>();
+		SetLayer(template, layer);
+		pool.bullet_prefab = template;
+		return pool;
+	}
+
+	static GUIQuadObj Quad(string name, Transform mgr, float x, float y, float width, float height, float u, float v)
+	{
+		GUIQuadObj quad = Obj(name, mgr, Vector3.zero).AddComponent<GUIQuadObj>();
+		quad.location = new Vector2(x, y);
+		quad.size = new Vector2(width, height);
+		quad.uv = new Vector2(u, v);
+		return quad;
+	}
+
+	static GUIText Text(string name, Transform parent, float x, float y)
+	{
+		GameObject go = Obj(name, parent, Vector3.zero);
+		go.transform.position = new Vector3(x, y, 0);
+		return go.AddComponent<GUIText>();
+	}
+
+	// a GUI texture: position in viewport fractions, pixelInset in pixels
+	static GUITexture GuiTex(string name, Transform parent, float x, float y, Rect inset)
+	{
+		GameObject go = Obj(name, parent, Vector3.zero);
+		go.transform.position = new Vector3(x, y, 0);
+		go.transform.localScale = Vector3.zero;
+		GUITexture tex = go.AddComponent<GUITexture>();
+		tex.texture = Tex(name);
+		tex.pixelInset = inset;
+		return tex;
+	}
+
+	public static void Build(int level, GUISkin skin)
+	{
+		int mission_ix = Mathf.Clamp((level - 5) / 2, 0, s_gizmo_dirs.Length - 1);
+
+		globals g = Obj("globals", null, Vector3.zero).AddComponent<globals>();
+		g.gizmo_dir = s_gizmo_dirs[mission_ix];
+		g.difficulty = 1;
+
+		Weapons();
+		Transform camera = MainCamera();
+		Player(skin, camera);
+		Levels.Music();
+	}
+
+	// "1_weapons": the registries of weapon sets, bullets and explosions
+	static void Weapons()
+	{
+		GameObject weapons_go = Obj("1_weapons", null, Vector3.zero);
+
+		WeaponSetList set_list = weapons_go.AddComponent<WeaponSetList>();
+		set_list.weapon_set_default = WeaponSetPrefab("weapon_set_default");
+		set_list.weapon_set_big_plane = WeaponSetPrefab("weapon_set_big_plane");
+
+		BulletSet bullet_set = weapons_go.AddComponent<BulletSet>();
+		bullet_set.bullet_rocket = Pool("bullet_rocket", weapons_go.transform, 20, 60, 0, false);
+		bullet_set.bullet_follow = Pool("bullet_follow", weapons_go.transform, 20, 40, 0, false);
+		bullet_set.bullet_flak = Pool("bullet_flak", weapons_go.transform, 20, 50, 0, false);
+		bullet_set.bullet_tank = Pool("bullet_tank", weapons_go.transform, 20, 40, 0, true);
+		bullet_set.bullet_particler_9mm = Emitter("bullet_particler_9mm", weapons_go.transform, 80);
+		bullet_set.bullet_particler_18mm = Emitter("bullet_particler_18mm", weapons_go.transform, 80);
+		bullet_set.bullet_particler_red = Emitter("bullet_particler_red", weapons_go.transform, 60);
+
+		ExplosionSetList explosion_list = weapons_go.AddComponent<ExplosionSetList>();
+		explosion_list.explosion_set_plane = ExplosionSet("explosion_set_plane", weapons_go.transform);
+		explosion_list.explosion_set_tank = ExplosionSet("explosion_set_tank", weapons_go.transform);
+		explosion_list.explosion_set_factory = ExplosionSet("explosion_set_factory", weapons_go.transform);
+		explosion_list.falling_sound_plane = Sound("falling_sound_plane", weapons_go.transform);
+		explosion_list.hit_sounds = new AudioSource[] { Sound("hit_sound_1", weapons_go.transform), Sound("hit_sound_2", weapons_go.transform) };
+		explosion_list.hit_particle = Emitter("hit_particle", weapons_go.transform, 0);
+	}
+
+	static ExplosionSet ExplosionSet(string name, Transform parent)
+	{
+		ExplosionSet set = Obj(name, parent, Vector3.zero).AddComponent<ExplosionSet>();
+		set.explosion_air = Explosion(name + "_air", set.transform);
+		set.explosion_ground = Explosion(name + "_ground", set.transform);
+		set.explosion_water = Explosion(name + "_water", set.transform);
+		return set;
+	}
+
+	// an enemy weapon set prefab: its guns aim their "mid", "left" and "right" cannons at the player
+	static WeaponSet WeaponSetPrefab(string name)
+	{
+		GameObject go = Obj(name, null, Vector3.zero);
+		WeaponSet set = go.AddComponent<WeaponSet>();
+		set.weapons_default = EnemyGun("weapons_default", go.transform, eBulletType.BULLET_PARTICLER_RED, 1);
+		set.weapons_cannon_1 = EnemyGun("weapons_cannon_1", go.transform, eBulletType.BULLET_PARTICLER_RED, 2);
+		set.weapons_special_1 = EnemyGun("weapons_special_1", go.transform, eBulletType.BULLET_ROCKET, 0.5f);
+		return (WeaponSet) Engine.MakePrefab(go).GetComponent(typeof(WeaponSet));
+	}
+
+	static weapons EnemyGun(string name, Transform parent, eBulletType bullet_type, float firerate)
+	{
+		GameObject go = Obj(name, parent, Vector3.zero);
+		weapons gun = go.AddComponent<weapons>();
+		gun.bullet_type = bullet_type;
+		gun.cannon_firerate = firerate;
+		gun.cannon_list = new Transform[] { Obj("mid", go.transform, Vector3.zero).transform, Obj("left", go.transform, new Vector3(-3, 0, 0)).transform, Obj("right", go.transform, new Vector3(3, 0, 0)).transform };
+		gun.shoot_particle_list = new ParticleEmitter[0];
+		return gun;
+	}
+
+	// the MainCamera scrolling the level, with a level event ahead that shows an info text
+	static Transform MainCamera()
+	{
+		GameObject go = Obj("Main Camera", null, new Vector3(0, 130, -36));
+		go.tag = "MainCamera";
+		go.AddComponent<Camera>();
+		camera_movement movement = go.AddComponent<camera_movement>();
+		movement.camera_normal = new CameraInfo();
+		movement.camera_widescreen = new CameraInfo();
+		movement.camera_widescreen.pos = new Vector3(0, 110, -60);
+		movement.speed = 8f;
+		movement.hint_texture = Tex("hint_texture");
+
+		triggered_events tank_event = Obj("event_tank_lets_roll", null, new Vector3(0, 0, 0)).AddComponent<triggered_events>();
+		tank_event.show_info_text_id = TextID.TEXT_TANK_LETS_ROLL;
+		movement.trigger_list = new Transform[] { tank_event.transform };
+		return go.transform;
+	}
+
+	static void Player(GUISkin skin, Transform camera)
+	{
+		GameObject player_go = Obj("player", null, Vector3.zero);
+		player_controller player = player_go.AddComponent<player_controller>();
+		Rigidbody body = player_go.AddComponent<Rigidbody>();
+		body.isKinematic = true;
+		body.useGravity = false;
+		player_go.AddComponent<BoxCollider>().size = new Vector3(8, 3, 8);
+		player.lifes_cnt = 3;
+
+		player.player_weapons1 = Obj("player_weapons1", player_go.transform, Vector3.zero);
+		Transform weapons_go = GameObject.Find("1_weapons").transform;
+		BulletsManager gun_bullets = Pool("player_bullets", weapons_go, 60, 150, c_player_layer, false);
+		for (int i = 0; i < 3; i++)
+			PlayerGun("gun_" + (i + 1), player.player_weapons1.transform, gun_bullets, i + 2);
+
+		player.player_weapons2 = Obj("player_weapons2", player_go.transform, Vector3.zero);
+		BulletsManager bombs = Pool("player_bombs", weapons_go, 10, 40, c_player_layer, true);
+		bullet bomb = bombs.bullet_prefab.GetComponent<bullet>();
+		bomb.explosion_timer = 1.2f;
+		bomb.particle_explosion = BurstPrefab("bomb_explosion_particle");
+		bomb.explosion_ground = Explosion("bomb_explosion", weapons_go);
+		weapons bomb_gun = PlayerGun("bomb_1", player.player_weapons2.transform, bombs, 1);
+		bomb_gun.cannon_firerate = 0.25f;
+		bomb_gun.first_shoot_delay = 0;
+
+		player.player_weapons3 = Obj("player_weapons3", player_go.transform, Vector3.zero);
+		PlayerGun("gun_back", player.player_weapons3.transform, gun_bullets, 1);
+
+		Hud(player, skin);
+
+		player.plane_models_list = new PlayerPlaneModel[3];
+		for (int i = 0; i < 3; i++)
+		{
+			PlayerPlaneModel model = Obj("plane_" + i, player_go.transform, Vector3.zero).AddComponent<PlayerPlaneModel>();
+			model.shadow = Obj("shadow", model.transform, Vector3.zero).transform;
+			model.plane_renderer = model.gameObject.AddComponent<MeshRenderer>();
+			model.plane_renderer.sharedMaterial = Mat("plane_" + i);
+			model.material_hit = Mat("plane_hit");
+			model.selection_texture = Tex("plane_selection_" + i);
+			player.plane_models_list[i] = model;
+		}
+
+		SetLayer(player_go, c_player_layer);
+
+		PauseMenu(player, skin);
+
+		gui_plane_selection selection = Obj("plane_selection", null, Vector3.zero).AddComponent<gui_plane_selection>();
+		selection.mySkin = skin;
+		selection.planes_root_trans = Obj("planes_root", selection.transform, Vector3.zero).transform;
+	}
+
+	static weapons PlayerGun(string name, Transform parent, BulletsManager pool, int cannons)
+	{
+		GameObject go = Obj(name, parent, Vector3.zero);
+		weapons gun = go.AddComponent<weapons>();
+		gun.bullet_canon_mng = pool;
+		gun.cannon_list = new Transform[cannons];
+		for (int i = 0; i < cannons; i++)
+			gun.cannon_list[i] = Obj("cannon_" + i, go.transform, new Vector3(3 * i - 1.5f * (cannons - 1), 0, 4)).transform;
+		gun.shoot_particle_list = new ParticleEmitter[0];
+		gun.first_shoot_delay = 0.2f;
+		return gun;
+	}
+
+	// the HUD: quads laid out in the 768x1024 view of the HUD camera, GUI texts and textures, the joystick
+	static void Hud(player_controller player, GUISkin skin)
+	{
+		GameObject camera_go = Obj("gui_camera", null, new Vector3(384, -512, -10));
+		Camera gui_camera = camera_go.AddComponent<Camera>();
+		gui_camera.orthographic = true;
+		gui_camera.orthographicSize = 512;
+		camera_go.AddComponent<GUIManager>().gui_camera = gui_camera;
+
+		GameObject quads_go = Obj("gui_quads", null, Vector3.zero);
+		quads_go.AddComponent<MeshRenderer>().sharedMaterial = Mat("gui_atlas");
+		player.gui_manager = quads_go.AddComponent<GUIQuadMgr>();
+		Transform quads = quads_go.transform;
+		player.gui_background_1 = Quad("gui_background_1", quads, 64, 70, 128, 140, 0, 0);
+		player.gui_background_2 = Quad("gui_background_2", quads, 192, 70, 128, 140, 128, 0);
+		player.gui_background_3 = Quad("gui_background_3", quads, 384, 70, 256, 140, 256, 0);
+		player.gui_background_4 = Quad("gui_background_4", quads, 576, 70, 128, 140, 512, 0);
+		player.gui_background_5 = Quad("gui_background_5", quads, 704, 70, 128, 140, 640, 0);
+		player.gui_health_bar = Quad("gui_health_bar", quads, 445, 76, 0, 24, 0, 160);
+		player.gui_bomb_reload_bar = Quad("gui_bomb_reload_bar", quads, 621.5f, 75, 133, 24, 0, 200);
+		player.gui_bomb_reload_bar_dark = Quad("gui_bomb_reload_bar_dark", quads, 621.5f, 75, 133, 24, 0, 240);
+		player.gui_bomb_btn = Quad("gui_bomb_btn", quads, 55, 859, 100, 100, 0, 280);
+		player.gui_lifes = Quad("gui_lifes", quads, 710, 110, 40, 40, 0, 484);
+		player.gui_bomb_reload_bar.visible = false;
+		player.gui_bomb_reload_bar_dark.visible = false;
+
+		string[] sw_names = { "timewarp", "rockets", "lightning", "shield" };
+		player.special_weapons_list = new PlayerSpecialWeapon[sw_names.Length];
+		for (int i = 0; i < sw_names.Length; i++)
+		{
+			PlayerSpecialWeapon sw = Obj("sw_" + sw_names[i], player.transform, Vector3.zero).AddComponent<PlayerSpecialWeapon>();
+			sw.weapon_type = (eSpecialWeaponType) i;
+			sw.weapon_slot = (eSpecialWeaponType) i;
+			sw.game_state_name = "sw_" + sw_names[i];
+			sw.input_name = "Special " + (i + 1);
+			Input.s_buttons[sw.input_name] = KeyCode.Alpha1 + i;
+			sw.gui_quad_icon = Quad("gui_sw_" + sw_names[i], quads, 0, 0, 100, 100, 100 * i, 380);
+			sw.gui_quad_counter = Quad("gui_sw_" + sw_names[i] + "_counter", quads, 0, 0, 40, 40, 0, 524);
+			player.special_weapons_list[i] = sw;
+		}
+
+		Joystick_2 joystick = Obj("joystick", quads, Vector3.zero).AddComponent<Joystick_2>();
+		joystick.gui_pad = Quad("gui_joystick_pad", joystick.transform, 384, 700, 200, 200, 400, 600);
+		joystick.gui_stick = Quad("gui_joystick_stick", joystick.transform, 384, 700, 80, 80, 600, 600);
+		player.joystick_scr = joystick;
+
+		Transform hud = Obj("hud", null, Vector3.zero).transform;
+		player.gui_score_coins = Text("gui_score_coins", hud, 0.25f, 0.97f);
+		player.gui_score = Text("gui_score", hud, 0.1f, 0.97f);
+		player.gui_coins = Text("gui_coins", hud, 0.8f, 0.97f);
+		player.gui_fps = Text("gui_fps", hud, 0.02f, 0.05f);
+		player.gui_info_text = Text("gui_info_text", hud, 0.5f, 0.6f);
+		player.gui_info_text.anchor = TextAnchor.MiddleCenter;
+		player.gui_info_texture = GuiTex("gui_info_texture", hud, 0.5f, 0.6f, new Rect(-160, -30, 320, 60));
+		player.gui_info_icon = GuiTex("gui_info_icon", hud, 0.15f, 0.6f, new Rect(-24, -24, 48, 48));
+		player.gui_pause_texture = GuiTex("gui_pause_texture", hud, 1, 1, new Rect(-48, -48, 48, 48));
+		player.gui_background_wide_left = GuiTex("gui_background_wide_left", hud, 0, 1, new Rect(0, -140, 100, 140));
+		player.gui_background_wide_right = GuiTex("gui_background_wide_right", hud, 1, 1, new Rect(-100, -140, 100, 140));
+	}
+
+	// the pause menu and the level's start screen, with the in-game settings
+	static void PauseMenu(player_controller player, GUISkin skin)
+	{
+		GameObject menu = Obj("pause_menu", null, Vector3.zero);
+		gui_pause_menu pause = menu.AddComponent<gui_pause_menu>();
+		pause.mySkin = skin;
+		pause.pause_sound = Sound("pause_sound", menu.transform);
+		gui_settings settings = menu.AddComponent<gui_settings>();
+		settings.in_game = true;
+		settings.buttons_layout_list = Levels.Textures("buttons_layout", 5);
+		Levels.Fill(settings, skin);
+		player.gui_pause_menu = menu;
+	}
+}
