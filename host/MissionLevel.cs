@@ -134,6 +134,7 @@ public static class MissionLevel
 		Weapons();
 		Transform camera = MainCamera();
 		Player(skin, camera);
+		Enemies(camera.GetComponent<camera_movement>());
 		Levels.Music();
 	}
 
@@ -147,13 +148,13 @@ public static class MissionLevel
 		set_list.weapon_set_big_plane = WeaponSetPrefab("weapon_set_big_plane");
 
 		BulletSet bullet_set = weapons_go.AddComponent<BulletSet>();
-		bullet_set.bullet_rocket = Pool("bullet_rocket", weapons_go.transform, 20, 60, 0, false);
-		bullet_set.bullet_follow = Pool("bullet_follow", weapons_go.transform, 20, 40, 0, false);
-		bullet_set.bullet_flak = Pool("bullet_flak", weapons_go.transform, 20, 50, 0, false);
-		bullet_set.bullet_tank = Pool("bullet_tank", weapons_go.transform, 20, 40, 0, true);
-		bullet_set.bullet_particler_9mm = Emitter("bullet_particler_9mm", weapons_go.transform, 80);
-		bullet_set.bullet_particler_18mm = Emitter("bullet_particler_18mm", weapons_go.transform, 80);
-		bullet_set.bullet_particler_red = Emitter("bullet_particler_red", weapons_go.transform, 60);
+		bullet_set.bullet_rocket = EnemyPool("bullet_rocket", weapons_go.transform, 60, 8);
+		bullet_set.bullet_follow = EnemyPool("bullet_follow", weapons_go.transform, 40, 5);
+		bullet_set.bullet_flak = EnemyPool("bullet_flak", weapons_go.transform, 50, 5);
+		bullet_set.bullet_tank = EnemyPool("bullet_tank", weapons_go.transform, 40, 10);
+		bullet_set.bullet_particler_9mm = EnemyParticles("bullet_particler_9mm", weapons_go.transform, 80, 2);
+		bullet_set.bullet_particler_18mm = EnemyParticles("bullet_particler_18mm", weapons_go.transform, 80, 4);
+		bullet_set.bullet_particler_red = EnemyParticles("bullet_particler_red", weapons_go.transform, 60, 5);
 
 		ExplosionSetList explosion_list = weapons_go.AddComponent<ExplosionSetList>();
 		explosion_list.explosion_set_plane = ExplosionSet("explosion_set_plane", weapons_go.transform);
@@ -162,6 +163,26 @@ public static class MissionLevel
 		explosion_list.falling_sound_plane = Sound("falling_sound_plane", weapons_go.transform);
 		explosion_list.hit_sounds = new AudioSource[] { Sound("hit_sound_1", weapons_go.transform), Sound("hit_sound_2", weapons_go.transform) };
 		explosion_list.hit_particle = Emitter("hit_particle", weapons_go.transform, 0);
+	}
+
+	// enemy bullets hit the player when they come near it
+	static BulletsManager EnemyPool(string name, Transform parent, float speed, float damage)
+	{
+		BulletsManager pool = Pool(name, parent, 20, speed, 0, false);
+		bullet b = pool.bullet_prefab.GetComponent<bullet>();
+		b.layer_mask = bullet.s_player_layer_mask;
+		b.damage = damage;
+		b.hit_radius = 4;
+		return pool;
+	}
+
+	static ParticleEmitter EnemyParticles(string name, Transform parent, float speed, float damage)
+	{
+		ParticleEmitter emitter = Emitter(name, parent, speed);
+		emitter.minEnergy = emitter.maxEnergy = 5;
+		particle_damage hurt = emitter.gameObject.AddComponent<particle_damage>();
+		hurt.damage = damage;
+		return emitter;
 	}
 
 	static ExplosionSet ExplosionSet(string name, Transform parent)
@@ -191,7 +212,6 @@ public static class MissionLevel
 		gun.bullet_type = bullet_type;
 		gun.cannon_firerate = firerate;
 		gun.cannon_list = new Transform[] { Obj("mid", go.transform, Vector3.zero).transform, Obj("left", go.transform, new Vector3(-3, 0, 0)).transform, Obj("right", go.transform, new Vector3(3, 0, 0)).transform };
-		gun.shoot_particle_list = new ParticleEmitter[0];
 		return gun;
 	}
 
@@ -236,6 +256,9 @@ public static class MissionLevel
 		bomb.explosion_timer = 1.2f;
 		bomb.particle_explosion = BurstPrefab("bomb_explosion_particle");
 		bomb.explosion_ground = Explosion("bomb_explosion", weapons_go);
+		bomb.explosion_radius = 35;
+		bomb.layer_mask = ~(1 << c_player_layer);
+		bombs.bullet_prefab.AddComponent<ExplosionVolumetric>().explosion_radius = 35;
 		weapons bomb_gun = PlayerGun("bomb_1", player.player_weapons2.transform, bombs, 1);
 		bomb_gun.cannon_firerate = 0.25f;
 		bomb_gun.first_shoot_delay = 0;
@@ -274,7 +297,6 @@ public static class MissionLevel
 		gun.cannon_list = new Transform[cannons];
 		for (int i = 0; i < cannons; i++)
 			gun.cannon_list[i] = Obj("cannon_" + i, go.transform, new Vector3(3 * i - 1.5f * (cannons - 1), 0, 4)).transform;
-		gun.shoot_particle_list = new ParticleEmitter[0];
 		gun.first_shoot_delay = 0.2f;
 		return gun;
 	}
@@ -351,5 +373,205 @@ public static class MissionLevel
 		settings.buttons_layout_list = Levels.Textures("buttons_layout", 5);
 		Levels.Fill(settings, skin);
 		player.gui_pause_menu = menu;
+	}
+
+	// a path through points, each node facing the next
+	static Spline Path(string name, float duration, params Vector3[] points)
+	{
+		Spline spline = Obj(name, null, points[0]).AddComponent<Spline>();
+		spline.Duration = duration;
+		for (int i = 0; i < points.Length; i++)
+		{
+			Vector3 dir = i + 1 < points.Length ? points[i + 1] - points[i] : points[i] - points[i - 1];
+			Transform node = Obj(name + "_node_" + i, spline.transform, Vector3.zero).transform;
+			node.position = points[i];
+			node.rotation = Quaternion.LookRotation(dir);
+		}
+		return spline;
+	}
+
+	static destroyable Destroyable(GameObject go, float health, eExplosionSetType explosion_type)
+	{
+		destroyable d = go.AddComponent<destroyable>();
+		d.health = health;
+		d.explosion_type = explosion_type;
+		d.mesh_renderer = go.AddComponent<MeshRenderer>();
+		d.mesh_renderer.sharedMaterial = Mat(go.name);
+		d.material_hit = Mat("hit");
+		return d;
+	}
+
+	// a hit box on the player's flight plane, where the camera sees a target above or below it
+	static void CameraCollider(GameObject target, Vector3 size)
+	{
+		GameObject proxy = Obj("camera_collider", target.transform, Vector3.zero);
+		proxy.AddComponent<camera_collider>();
+		BoxCollider box = proxy.AddComponent<BoxCollider>();
+		box.size = size;
+		box.isTrigger = true;
+	}
+
+	// an enemy prefab of the pools: EnemyInfo on the root, the logic on its child
+	static EnemyInfo EnemyPrefab(string name, bool plane, float health)
+	{
+		GameObject root = Obj(name, null, new Vector3(0, 0, -1000));
+		EnemyInfo info = root.AddComponent<EnemyInfo>();
+		GameObject body = Obj(name + "_body", root.transform, Vector3.zero);
+		info.child_obj = body;
+		ai_controller_spline ai = body.AddComponent<ai_controller_spline>();
+		ai.explosion_set_type = plane ? eExplosionSetType.EXPLOSION_SET_PLANE : eExplosionSetType.EXPLOSION_SET_TANK;
+		ai.particle_explosion = BurstPrefab(name + "_explosion");
+		ai.falling_particle = BurstPrefab(name + "_smoke");
+		ai.shadow = Obj(name + "_shadow", body.transform, Vector3.zero).transform;
+		ai.shadow_offset = new Vector3(0, -40, 0);
+		destroyable d = Destroyable(body, health, eExplosionSetType.EXPLOSION_SET_NONE);
+		d.is_plane = plane;
+		d.physical_self = plane;
+		d.physic_use_speed = plane;
+		d.on_spawned_destroyed = true;
+		d.take_player_health = 20;
+		WeaponsDef def = body.AddComponent<WeaponsDef>();
+		def.cannon_mid = Obj("cannon_mid", body.transform, new Vector3(0, 0, 4)).transform;
+		def.cannon_left = Obj("cannon_left", body.transform, new Vector3(-3, 0, 2)).transform;
+		def.cannon_right = Obj("cannon_right", body.transform, new Vector3(3, 0, 2)).transform;
+		body.AddComponent<SplineControllerEx>().DestroyAtCamera = !plane;
+		if (plane)
+		{
+			body.AddComponent<Animation>();
+			BoxCollider box = body.AddComponent<BoxCollider>();
+			box.size = new Vector3(10, 4, 8);
+			box.isTrigger = true;
+		}
+		else
+			CameraCollider(body, new Vector3(10, 4, 10));
+		return info;
+	}
+
+	static EnemyManager Manager(EnemyInfo prefab, int count, eEnemyType enemy_type)
+	{
+		EnemyManager manager = Obj(prefab.name + "_manager", null, Vector3.zero).AddComponent<EnemyManager>();
+		manager.enemy_prefab = prefab;
+		manager.enemy_cnt = count;
+		manager.enemy_type = enemy_type;
+		return manager;
+	}
+
+	// an attack wave, set off when the camera reaches z; its first child marks where the attackers appear
+	static attack_spline Wave(string name, float z, EnemyInfo prefab, int count, Vector3 marker)
+	{
+		attack_spline wave = Obj(name, null, new Vector3(0, 0, z)).AddComponent<attack_spline>();
+		wave.attacker = prefab.child_obj.GetComponent<SplineControllerEx>();
+		wave.attacker_count = count;
+		wave.spawn_delay = 0.7f;
+		wave.shoots_cnt = 1;
+		wave.shoots_firerate = 2;
+		wave.shoot_delay = 1;
+		Obj(name + "_marker", wave.transform, Vector3.zero).transform.position = marker;
+		return wave;
+	}
+
+	// waves of planes on a path, tanks placed on the ground, a plane following the camera and a dogfighter;
+	// houses and trees, a turret that fires while the camera flies its path, the bonuses that kills leave
+	static void Enemies(camera_movement movement)
+	{
+		EnemyInfo plane = EnemyPrefab("enemy_plane", true, 3);
+		Manager(plane, 6, eEnemyType.ET_U2);
+		EnemyInfo tank = EnemyPrefab("enemy_tank", false, 4);
+		Manager(tank, 2, eEnemyType.ET_S);
+
+		attack_spline wave_path = Wave("wave_path", 20, plane, 3, new Vector3(0, 0, 290));
+		wave_path.SplineParent = Path("spline_wave_path", 8, new Vector3(0, 0, 290), new Vector3(30, 0, 210), new Vector3(0, 0, 150), new Vector3(-40, 0, 110), new Vector3(-130, 0, 90));
+
+		attack_spline wave_static = Wave("wave_static", 60, tank, 2, new Vector3(-30, -40, 220));
+		wave_static.pos_shift = new Vector3(60, 0, 0);
+		wave_static.shoots_cnt = 3;
+
+		attack_spline wave_follow = Wave("wave_follow", 100, plane, 1, new Vector3(0, 0, 260));
+		wave_follow.follow_camera = Obj("follow_camera", wave_follow.transform, Vector3.zero).AddComponent<FollowCamera>();
+		wave_follow.follow_camera.follow_camera_dist = 120;
+		wave_follow.follow_camera.follow_camera_stay_time = 5;
+		wave_follow.follow_camera.follow_lerp_time = 2;
+		wave_follow.anim_clip = new AnimationClip();
+		wave_follow.anim_clip.name = "weave";
+		wave_follow.anim_clip.SetCurve("", typeof(Transform), "m_LocalPosition.x", new AnimationCurve(new Keyframe(0, -20), new Keyframe(1, 20), new Keyframe(2, -20)));
+
+		attack_spline wave_dogfight = Wave("wave_dogfight", 140, plane, 1, new Vector3(60, 0, 330));
+		wave_dogfight.dog_fight_type = eDogFightType.DFT_AIRPLANE;
+		wave_dogfight.dog_fight_time = 15;
+		wave_dogfight.rotate_to_player = true;
+
+		DestroyableTemplatesList templates = Obj("destroyable_templates", null, Vector3.zero).AddComponent<DestroyableTemplatesList>();
+		templates.destroyable_list = new DestroyableTemplateInfo[] { Template("house", ExplosionVolumetric.s_house_layer), Template("tree", ExplosionVolumetric.s_burnable_layer) };
+		for (int i = 0; i < 4; i++)
+			Scenery(templates.destroyable_list[i % 2], new Vector3(-40 + 25 * i, -40, 150 + 30 * i));
+
+		GameObject ground = Obj("ground", null, new Vector3(0, -42, 500));
+		ground.AddComponent<BoxCollider>().size = new Vector3(2000, 2, 2000);
+
+		Turret(new Vector3(30, -40, 330));
+		Spline camera_path = Path("spline_camera", 8, new Vector3(0, 130, 200), new Vector3(40, 110, 240), new Vector3(60, 100, 280), new Vector3(0, 130, 320));
+		foreach (Transform node in camera_path.transform)
+			node.rotation = Quaternion.Euler(55, 0, 0);
+		movement.gameObject.AddComponent<SplineControllerEx>().DestroyAtEnd = false;
+		triggered_events camera_event = Obj("event_camera_path", null, new Vector3(0, 0, 200)).AddComponent<triggered_events>();
+		camera_event.spline_parent = camera_path;
+		camera_event.spline_main_camera = true;
+
+		movement.trigger_list = new Transform[] { movement.trigger_list[0], wave_path.transform, wave_static.transform, wave_follow.transform, wave_dogfight.transform, camera_event.transform };
+
+		Obj("world_clipper", null, Vector3.zero).AddComponent<WorldClipper>();
+		Obj("bonus_manager", null, new Vector3(0, 0, 900)).AddComponent<BonusManager>();
+		ParticleEmitter bonus_emitter = Emitter("bonus_particler", null, 0);
+		BonusParticler particler = bonus_emitter.gameObject.AddComponent<BonusParticler>();
+		particler.sound_pick = Sound("bonus_sound", particler.transform);
+	}
+
+	// an intact object and its wreck
+	static DestroyableTemplateInfo Template(string name, int layer)
+	{
+		DestroyableTemplateInfo info = new DestroyableTemplateInfo();
+		info.normal_object = Obj(name, null, Vector3.zero);
+		info.normal_object.AddComponent<BoxCollider>().size = new Vector3(12, 10, 12);
+		info.normal_object.AddComponent<MeshRenderer>();
+		info.normal_object.layer = layer;
+		info.destroyed_object = Obj(name + "_wreck", null, Vector3.zero);
+		if (layer == ExplosionVolumetric.s_burnable_layer)
+		{
+			destroyable burning = Destroyable(info.destroyed_object, 1, eExplosionSetType.EXPLOSION_SET_NONE);
+			burning.alpha_decline_time = 2;
+			burning.alpha_decline_tree = true;
+		}
+		else
+			info.destroyed_object.AddComponent<MeshRenderer>();
+		info.create_instance = true;
+		Engine.MakePrefab(info.normal_object);
+		Engine.MakePrefab(info.destroyed_object);
+		return info;
+	}
+
+	// a house or a tree from its template, its wreck waiting hidden beside it
+	static void Scenery(DestroyableTemplateInfo template, Vector3 pos)
+	{
+		GameObject intact = (GameObject) Object.Instantiate(template.normal_object, pos, Quaternion.identity);
+		GameObject wreck = (GameObject) Object.Instantiate(template.destroyed_object, pos, Quaternion.identity);
+		wreck.active = false;
+		intact.AddComponent<ObjectReference>().object_reference = wreck;
+	}
+
+	// a gun turret on the ground
+	static void Turret(Vector3 pos)
+	{
+		GameObject go = Obj("turret", null, pos);
+		go.transform.position = pos;
+		destroyable d = Destroyable(go, 5, eExplosionSetType.EXPLOSION_SET_TANK);
+		d.enemy_type = eEnemyType.ET_TURRET;
+		turret_controller turret = go.AddComponent<turret_controller>();
+		turret.turret_mesh = Obj("turret_mesh", go.transform, new Vector3(0, 3, 0)).transform;
+		turret.particle_explosion = BurstPrefab("turret_explosion");
+		weapons gun = go.AddComponent<weapons>();
+		gun.bullet_type = eBulletType.BULLET_FLAK;
+		gun.cannon_firerate = 1;
+		gun.cannon_list = new Transform[] { Obj("turret_cannon", turret.turret_mesh, new Vector3(0, 0, 4)).transform };
+		CameraCollider(go, new Vector3(10, 4, 10));
 	}
 }

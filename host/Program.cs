@@ -243,9 +243,9 @@ public static class Program
 			if (c is Transform)
 				continue;
 			Console.WriteLine("  " + c.GetType().Name);
-			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if (f.DeclaringType != typeof(MonoBehaviour))
-					Console.WriteLine("    " + f.Name + " = " + Show(f.GetValue(c)));
+			foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public))
+				if (f.DeclaringType != typeof(MonoBehaviour) && !f.IsLiteral)
+					Console.WriteLine("    " + (f.IsStatic ? "static " : "") + f.Name + " = " + Show(f.GetValue(c)));
 			if (c.GetType().Assembly == typeof(Component).Assembly)
 				foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 					if (p.CanRead && p.GetIndexParameters().Length == 0 && p.PropertyType != typeof(Matrix4x4))

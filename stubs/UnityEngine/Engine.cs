@@ -350,13 +350,13 @@ namespace UnityEngine
 				{
 					LogException(e);
 				}
-				if (co.m_done)
-					return;
 				if (!more)
 				{
 					Finish(co);
 					return;
 				}
+				if (co.m_done)
+					return;
 				object current = co.m_routine.Current;
 				Coroutine nested = current as Coroutine;
 				if (current is IEnumerator)
@@ -376,6 +376,7 @@ namespace UnityEngine
 			}
 		}
 
+		// a coroutine that ran to its end resumes the ones waiting for it, even when it stopped itself on the way
 		static void Finish(Coroutine co)
 		{
 			co.m_done = true;

@@ -52,6 +52,8 @@ public class EnemyInfo : MonoBehaviour
 
 	public virtual void UpdateInternal()
 	{
+		if (this.m_spline_controller)
+			this.m_spline_controller.UpdateInternal();
 		if (this.m_ai_controller_spline)
 			this.m_ai_controller_spline.LateUpdateInternal();
 	}

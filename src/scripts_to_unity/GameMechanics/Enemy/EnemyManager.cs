@@ -19,7 +19,7 @@ public class EnemyManager : MonoBehaviour
 	{
 		s_enemy_mng_cnt = 0;
 		s_enemy_mng_list = null;
-		s_active_enemy_array = null;
+		s_active_enemy_array = new EnemyInfo[100];
 		s_active_enemy_cnt = 0;
 	}
 
