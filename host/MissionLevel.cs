@@ -135,6 +135,7 @@ public static class MissionLevel
 		Transform camera = MainCamera();
 		Player(skin, camera);
 		Enemies(camera.GetComponent<camera_movement>());
+		ShopAndBonuses(camera.GetComponent<camera_movement>(), skin);
 		Levels.Music();
 	}
 
@@ -267,6 +268,18 @@ public static class MissionLevel
 		PlayerGun("gun_back", player.player_weapons3.transform, gun_bullets, 1);
 
 		Hud(player, skin);
+		Transform quads = player.gui_manager.transform;
+
+		// the special weapons: slow time, homing rockets, the shield, and one of each plane in the lightning slot
+		PlayerSpecialWeapon timewarp = SpecialWeapon(player, quads, "timewarp", eSpecialWeaponType.SW_TIMEWARP, eSpecialWeaponType.SW_TIMEWARP);
+		timewarp.time_scale = 0.5f;
+		PlayerSpecialWeapon rockets = SpecialWeapon(player, quads, "rockets", eSpecialWeaponType.SW_ROCKETS, eSpecialWeaponType.SW_ROCKETS);
+		rockets.active_time = 2;
+		rockets.fire_weapons = new weapons[] { Launcher("rocket_launcher", rockets.transform, Pool("player_rockets", weapons_go, 12, 60, c_player_layer, false), false) };
+		PlayerSpecialWeapon shield = SpecialWeapon(player, quads, "shield", eSpecialWeaponType.SW_SHIELD, eSpecialWeaponType.SW_SHIELD);
+		shield.effect_object = Obj("shield_sphere", shield.transform, Vector3.zero);
+		shield.effect_object.AddComponent<MeshRenderer>();
+		player.special_weapons_list = new PlayerSpecialWeapon[] { timewarp, rockets, shield };
 
 		player.plane_models_list = new PlayerPlaneModel[3];
 		for (int i = 0; i < 3; i++)
@@ -279,6 +292,54 @@ public static class MissionLevel
 			model.selection_texture = Tex("plane_selection_" + i);
 			player.plane_models_list[i] = model;
 		}
+		PlayerSpecialWeapon lightning = SpecialWeapon(player, quads, "lightning", eSpecialWeaponType.SW_LIGHTING, eSpecialWeaponType.SW_LIGHTING);
+		lightning.transform.parent = player.plane_models_list[0].transform;
+		lightning.active_time = 4;
+		lightning.replace_cannon = true;
+		lightning.stats_weapon_type = eStatsWeaponType.SWT_LIGHTNING;
+		BulletsManager bolts = Pool("player_lightning", weapons_go, 12, 90, c_player_layer, false);
+		bullet bolt = bolts.bullet_prefab.GetComponent<bullet>();
+		bolt.follow_player = 8;
+		bolt.damage = 3;
+		bolt.lighting_bolt = bolts.bullet_prefab.AddComponent<LightingBoltSimple>();
+		bolt.lighting_bolt.bolt = Obj("bolt", bolts.bullet_prefab.transform, Vector3.zero).transform;
+		lightning.fire_weapons = new weapons[] { Launcher("lightning_gun", lightning.transform, bolts, true) };
+		player.plane_models_list[0].player_special_weapon = lightning;
+		PlayerSpecialWeapon sphere = SpecialWeapon(player, quads, "sphere", (eSpecialWeaponType) 5, eSpecialWeaponType.SW_LIGHTING);
+		sphere.transform.parent = player.plane_models_list[1].transform;
+		sphere.effect_object = Obj("damage_sphere", sphere.transform, Vector3.zero);
+		sphere.effect_object.AddComponent<SphereCollider>().radius = 20;
+		sphere.effect_object.GetComponent<SphereCollider>().isTrigger = true;
+		trigger_damage sphere_damage = sphere.effect_object.AddComponent<trigger_damage>();
+		sphere_damage.damage = 5;
+		sphere_damage.layer_mask = ~(1 << c_player_layer);
+		player.plane_models_list[1].player_special_weapon = sphere;
+		PlayerSpecialWeapon flamethrower = SpecialWeapon(player, quads, "flamethrower", (eSpecialWeaponType) 4, eSpecialWeaponType.SW_LIGHTING);
+		flamethrower.transform.parent = player.plane_models_list[2].transform;
+		flamethrower.replace_cannon = true;
+		ParticleEmitter flames = Emitter("flames", flamethrower.transform, 60);
+		flames.minEmission = flames.maxEmission = 30;
+		flames.minEnergy = flames.maxEnergy = 0.8f;
+		flames.useWorldSpace = false;
+		flames.emit = true;
+		WorldParticleCollider flame_collider = flames.gameObject.AddComponent<WorldParticleCollider>();
+		flame_collider.sendCollisionMessage = true;
+		flame_collider.collidesWith = ~(1 << c_player_layer);
+		flames.gameObject.AddComponent<particle_damage_SwFlamethrower>().damage = 1;
+		flamethrower.effect_object = flames.gameObject;
+		player.plane_models_list[2].player_special_weapon = flamethrower;
+
+		// the wing planes and the turret that upgrades bring
+		player.side_plane_left = SidePlane("side_plane_left", gun_bullets);
+		player.side_plane_right = SidePlane("side_plane_right", gun_bullets);
+		shield.side_plane_effects = new GameObject[] { Obj("shield_left", player.side_plane_left.transform, Vector3.zero), Obj("shield_right", player.side_plane_right.transform, Vector3.zero) };
+		player.turret_player = Obj("turret_player", player_go.transform, new Vector3(0, 2, -2));
+		turret_controller player_turret = player.turret_player.AddComponent<turret_controller>();
+		player_turret.target_enemy_type = eActiveEnemyType.AET_ENEMY_ALL;
+		player_turret.turret_mesh = Obj("turret_player_mesh", player.turret_player.transform, Vector3.zero).transform;
+		weapons turret_gun = player.turret_player.AddComponent<weapons>();
+		turret_gun.bullet_canon_mng = gun_bullets;
+		turret_gun.cannon_list = new Transform[] { Obj("turret_player_cannon", player_turret.turret_mesh, new Vector3(0, 0, 3)).transform };
 
 		SetLayer(player_go, c_player_layer);
 
@@ -287,6 +348,43 @@ public static class MissionLevel
 		gui_plane_selection selection = Obj("plane_selection", null, Vector3.zero).AddComponent<gui_plane_selection>();
 		selection.mySkin = skin;
 		selection.planes_root_trans = Obj("planes_root", selection.transform, Vector3.zero).transform;
+	}
+
+	static PlayerSpecialWeapon SpecialWeapon(player_controller player, Transform quads, string name, eSpecialWeaponType type, eSpecialWeaponType slot)
+	{
+		PlayerSpecialWeapon sw = Obj("sw_" + name, player.transform, Vector3.zero).AddComponent<PlayerSpecialWeapon>();
+		sw.weapon_type = type;
+		sw.weapon_slot = slot;
+		sw.game_state_name = "sw_" + name;
+		sw.upgrade = 2;
+		sw.input_name = "Special " + ((int) slot + 1);
+		Input.s_buttons[sw.input_name] = KeyCode.Alpha1 + (int) slot;
+		sw.gui_quad_icon = Quad("gui_sw_" + name, quads, 0, 0, 100, 100, 100 * (int) type, 380);
+		sw.gui_quad_counter = Quad("gui_sw_" + name + "_counter", quads, 0, 0, 40, 40, 0, 524);
+		sw.gui_quad_active_icon = Quad("gui_sw_" + name + "_active", quads, 0, 0, 100, 100, 100 * (int) type, 760);
+		return sw;
+	}
+
+	// a player gun that fires when a special weapon runs; its bullets seek enemies
+	static weapons Launcher(string name, Transform parent, BulletsManager pool, bool lightning)
+	{
+		weapons gun = PlayerGun(name, parent, pool, lightning ? 1 : 2);
+		gun.cannon_firerate = lightning ? 6 : 5;
+		gun.first_shoot_delay = 0;
+		bullet b = pool.bullet_prefab.GetComponent<bullet>();
+		b.follow_player = 6;
+		b.layer_mask = ~(1 << c_player_layer);
+		return gun;
+	}
+
+	static SidePlane SidePlane(string name, BulletsManager pool)
+	{
+		SidePlane plane = Obj(name, null, Vector3.zero).AddComponent<SidePlane>();
+		plane.shadow = Obj(name + "_shadow", plane.transform, Vector3.zero).transform;
+		plane.explosion_destroyed = Explosion(name + "_explosion", plane.transform);
+		plane.weapons_list = new weapons[] { PlayerGun(name + "_gun_1", plane.transform, pool, 1), PlayerGun(name + "_gun_2", plane.transform, pool, 2) };
+		SetLayer(plane.gameObject, c_player_layer);
+		return plane;
 	}
 
 	static weapons PlayerGun(string name, Transform parent, BulletsManager pool, int cannons)
@@ -326,21 +424,6 @@ public static class MissionLevel
 		player.gui_lifes = Quad("gui_lifes", quads, 710, 110, 40, 40, 0, 484);
 		player.gui_bomb_reload_bar.visible = false;
 		player.gui_bomb_reload_bar_dark.visible = false;
-
-		string[] sw_names = { "timewarp", "rockets", "lightning", "shield" };
-		player.special_weapons_list = new PlayerSpecialWeapon[sw_names.Length];
-		for (int i = 0; i < sw_names.Length; i++)
-		{
-			PlayerSpecialWeapon sw = Obj("sw_" + sw_names[i], player.transform, Vector3.zero).AddComponent<PlayerSpecialWeapon>();
-			sw.weapon_type = (eSpecialWeaponType) i;
-			sw.weapon_slot = (eSpecialWeaponType) i;
-			sw.game_state_name = "sw_" + sw_names[i];
-			sw.input_name = "Special " + (i + 1);
-			Input.s_buttons[sw.input_name] = KeyCode.Alpha1 + i;
-			sw.gui_quad_icon = Quad("gui_sw_" + sw_names[i], quads, 0, 0, 100, 100, 100 * i, 380);
-			sw.gui_quad_counter = Quad("gui_sw_" + sw_names[i] + "_counter", quads, 0, 0, 40, 40, 0, 524);
-			player.special_weapons_list[i] = sw;
-		}
 
 		Joystick_2 joystick = Obj("joystick", quads, Vector3.zero).AddComponent<Joystick_2>();
 		joystick.gui_pad = Quad("gui_joystick_pad", joystick.transform, 384, 700, 200, 200, 400, 600);
@@ -520,10 +603,57 @@ public static class MissionLevel
 		movement.trigger_list = new Transform[] { movement.trigger_list[0], wave_path.transform, wave_static.transform, wave_follow.transform, wave_dogfight.transform, camera_event.transform };
 
 		Obj("world_clipper", null, Vector3.zero).AddComponent<WorldClipper>();
-		Obj("bonus_manager", null, new Vector3(0, 0, 900)).AddComponent<BonusManager>();
+	}
+
+	// the bonuses that kills leave, the in-level shop, the glows of the lamps
+	static void ShopAndBonuses(camera_movement movement, GUISkin skin)
+	{
+		BonusManager bonuses = Obj("bonus_manager", null, new Vector3(0, 0, 900)).AddComponent<BonusManager>();
+		bonuses.health_cnt = 2;
+		bonuses.life_cnt = 1;
+		bonuses.weapon_cnt = 2;
+		bonuses.coins_cnt = 10;
+		bonuses.sw_rockets_cnt = bonuses.sw_timewarp_cnt = bonuses.sw_lighting_cnt = bonuses.sw_shield_cnt = 1;
+		bonuses.ground_coins_cnt = 4;
 		ParticleEmitter bonus_emitter = Emitter("bonus_particler", null, 0);
 		BonusParticler particler = bonus_emitter.gameObject.AddComponent<BonusParticler>();
 		particler.sound_pick = Sound("bonus_sound", particler.transform);
+		particler.particle_pick_up = new ParticleEmitter[22];
+		for (int i = 0; i < particler.particle_pick_up.Length; i++)
+			particler.particle_pick_up[i] = Emitter("bonus_pick_up_" + i, particler.transform, 0);
+
+		gui_shop shop = Obj("shop", null, Vector3.zero).AddComponent<gui_shop>();
+		shop.shop_icons = Levels.Textures("shop_icon", 11);
+		Levels.Fill(shop, skin);
+		GameObject shop_go = Obj("shop_trigger", null, Vector3.zero);
+		shop_go.AddComponent<shop_trigger>();
+		BoxCollider shop_box = shop_go.AddComponent<BoxCollider>();
+		shop_box.size = new Vector3(60, 10, 10);
+		shop_box.isTrigger = true;
+		shop_go.active = false;
+		triggered_events shop_event = Obj("event_shop", null, new Vector3(0, 0, 340)).AddComponent<triggered_events>();
+		shop_event.activate_objects = new GameObject[] { shop_go };
+
+		ParticleEmitter corona_emitter = Emitter("corona_particler", null, 0);
+		corona_emitter.enabled = false;
+		CoronaParticler coronas = corona_emitter.gameObject.AddComponent<CoronaParticler>();
+		coronas.corona_colors = new Color[] { Color.yellow, Color.red };
+		coronas.corona_sizes = new float[] { 8, 5 };
+		WorldClipper clipper = GameObject.Find("world_clipper").GetComponent<WorldClipper>();
+		clipper.renderer_list_check_in = new MyRendererInfo[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject lamp = Obj("lamp_" + i, null, new Vector3(-60 + 120 * i, -35, 260 + 20 * i));
+			lamp.AddComponent<MeshRenderer>();
+			lamp.AddComponent<CoronaActivator>().corona_type = i;
+			clipper.renderer_list_check_in[i] = new MyRendererInfo();
+			clipper.renderer_list_check_in[i].m_object = lamp;
+			clipper.renderer_list_check_in[i].m_min_z = lamp.transform.position.z - 200;
+			clipper.renderer_list_check_in[i].m_max_z = lamp.transform.position.z + 40;
+		}
+		clipper.renderer_list_check_out = clipper.renderer_list_check_in;
+
+		movement.trigger_list = new Transform[] { movement.trigger_list[0], movement.trigger_list[1], movement.trigger_list[2], movement.trigger_list[3], movement.trigger_list[4], movement.trigger_list[5], shop_event.transform };
 	}
 
 	// an intact object and its wreck

@@ -24,7 +24,7 @@ public class CoronaParticler : MonoBehaviour
 
 	public virtual void OnLevelWasLoaded(int level)
 	{
-		CoronaParticler.s_instance = null;
+		CoronaParticler.s_instance = this;
 	}
 
 	public virtual void Awake()
