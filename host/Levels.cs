@@ -33,6 +33,9 @@ public static class Levels
 		{
 			case 0: Splash(); break;
 			case 1: MainMenu(); break;
+			case 2: Fill(new GameObject("game_over").AddComponent<gui_game_over_level>(), Skin()); Music(); break;
+			case 3: Victory(); break;
+			case c_level_count - 1: FinishedGame(); break;
 			default:
 				if (level % 2 == 0 && level >= 4 && level <= 20)
 					LoadingScreen();
@@ -121,6 +124,28 @@ public static class Levels
 			splash.splash_textures[i].splash_texture = Tex("splash_" + (i + 1));
 		}
 		Fill(splash, Skin());
+	}
+
+	// level 3: a mission completed, with the kill percentage of each enemy kind (the icons of each mission's set)
+	static void Victory()
+	{
+		gui_victory_level victory = new GameObject("victory").AddComponent<gui_victory_level>();
+		int kinds = (int) eEnemyType.ET_ENUM_SIZE;
+		victory.enemy_textures = Textures("enemy_icon_green", kinds);
+		victory.enemy_textures_siberia = Textures("enemy_icon_siberia", kinds);
+		victory.enemy_textures_egypt = Textures("enemy_icon_egypt", kinds);
+		victory.enemy_textures_sea = Textures("enemy_icon_sea", kinds);
+		Fill(victory, Skin());
+		Music();
+	}
+
+	// the last level: the game finished, a slideshow
+	static void FinishedGame()
+	{
+		gui_victory_finished_game_level finished = new GameObject("finished_game").AddComponent<gui_victory_finished_game_level>();
+		finished.screen_textures = Textures("finished_screen", 3);
+		Fill(finished, Skin());
+		Music();
 	}
 
 	// levels 4, 6 ... 20: the loading screen before each mission

@@ -136,6 +136,7 @@ public static class MissionLevel
 		Player(skin, camera);
 		Enemies(camera.GetComponent<camera_movement>());
 		ShopAndBonuses(camera.GetComponent<camera_movement>(), skin);
+		LevelEnd(camera.GetComponent<camera_movement>(), skin);
 		Levels.Music();
 	}
 
@@ -703,5 +704,25 @@ public static class MissionLevel
 		gun.cannon_firerate = 1;
 		gun.cannon_list = new Transform[] { Obj("turret_cannon", turret.turret_mesh, new Vector3(0, 0, 4)).transform };
 		CameraCollider(go, new Vector3(10, 4, 10));
+	}
+
+	// the checkpoints, the level event that wins the mission, the game-over and victory screens, the achievements
+	static void LevelEnd(camera_movement movement, GUISkin skin)
+	{
+		GameObject checkpoint_mid = Obj("checkpoint_mid", null, new Vector3(0, 0, 420));
+		checkpoint_mid.AddComponent<checkpoint>();
+		triggered_events win = Obj("event_level_win", null, new Vector3(0, 0, 700)).AddComponent<triggered_events>();
+		win.send_message_object = GameObject.Find("player");
+		win.send_message_string = "OnLevelWin";
+		GameObject checkpoint_end = Obj("checkpoint_end", null, new Vector3(0, 0, 800));
+		checkpoint_end.AddComponent<checkpoint>().level_end = true;
+
+		System.Collections.Generic.List<Transform> triggers = new System.Collections.Generic.List<Transform>(movement.trigger_list);
+		triggers.AddRange(new Transform[] { checkpoint_mid.transform, win.transform, checkpoint_end.transform });
+		movement.trigger_list = triggers.ToArray();
+
+		Obj("game_over", null, Vector3.zero).AddComponent<gui_game_over>().mySkin = skin;
+		Obj("victory", null, Vector3.zero).AddComponent<gui_victory>().mySkin = skin;
+		Levels.Fill(Obj("achievements", null, Vector3.zero).AddComponent<Achievements>(), skin);
 	}
 }
