@@ -604,6 +604,10 @@ public static class MissionLevel
 		movement.trigger_list = new Transform[] { movement.trigger_list[0], wave_path.transform, wave_static.transform, wave_follow.transform, wave_dogfight.transform, camera_event.transform };
 
 		Obj("world_clipper", null, Vector3.zero).AddComponent<WorldClipper>();
+
+		GameplaySurvival survival = Obj("survival", null, Vector3.zero).AddComponent<GameplaySurvival>();
+		survival.attack_list = new attack_spline[] { wave_follow, wave_dogfight };
+		wave_dogfight.survival_delay_cnt = 1;
 	}
 
 	// the bonuses that kills leave, the in-level shop, the glows of the lamps
