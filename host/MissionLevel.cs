@@ -137,6 +137,8 @@ public static class MissionLevel
 		Enemies(camera.GetComponent<camera_movement>());
 		ShopAndBonuses(camera.GetComponent<camera_movement>(), skin);
 		LevelEnd(camera.GetComponent<camera_movement>(), skin);
+		Bosses(camera.GetComponent<camera_movement>());
+		LevelEvents(camera.GetComponent<camera_movement>());
 		Levels.Music();
 	}
 
@@ -715,18 +717,289 @@ public static class MissionLevel
 	{
 		GameObject checkpoint_mid = Obj("checkpoint_mid", null, new Vector3(0, 0, 420));
 		checkpoint_mid.AddComponent<checkpoint>();
-		triggered_events win = Obj("event_level_win", null, new Vector3(0, 0, 700)).AddComponent<triggered_events>();
-		win.send_message_object = GameObject.Find("player");
-		win.send_message_string = "OnLevelWin";
-		GameObject checkpoint_end = Obj("checkpoint_end", null, new Vector3(0, 0, 800));
+		GameObject checkpoint_end = Obj("checkpoint_end", null, new Vector3(0, 0, 900));
 		checkpoint_end.AddComponent<checkpoint>().level_end = true;
-
-		System.Collections.Generic.List<Transform> triggers = new System.Collections.Generic.List<Transform>(movement.trigger_list);
-		triggers.AddRange(new Transform[] { checkpoint_mid.transform, win.transform, checkpoint_end.transform });
-		movement.trigger_list = triggers.ToArray();
+		Trigger(movement, checkpoint_mid.transform);
+		Trigger(movement, checkpoint_end.transform);
 
 		Obj("game_over", null, Vector3.zero).AddComponent<gui_game_over>().mySkin = skin;
 		Obj("victory", null, Vector3.zero).AddComponent<gui_victory>().mySkin = skin;
 		Levels.Fill(Obj("achievements", null, Vector3.zero).AddComponent<Achievements>(), skin);
+	}
+
+	// camera_movement expects its triggers in the order the camera meets them
+	static void Trigger(camera_movement movement, Transform trigger)
+	{
+		System.Collections.Generic.List<Transform> triggers = new System.Collections.Generic.List<Transform>(movement.trigger_list);
+		triggers.Add(trigger);
+		triggers.Sort((a, b) => a.position.z.CompareTo(b.position.z));
+		movement.trigger_list = triggers.ToArray();
+	}
+
+	// a level event on the camera's path that sends a message to an object
+	static triggered_events Event(camera_movement movement, string name, float z, GameObject target, string message)
+	{
+		triggered_events e = Obj(name, null, new Vector3(0, 0, z)).AddComponent<triggered_events>();
+		e.send_message_object = target;
+		e.send_message_string = message ?? string.Empty;
+		Trigger(movement, e.transform);
+		return e;
+	}
+
+	// a counter the part tells when it is destroyed, running an event that sends the message to the target
+	static void OnDestroyedSend(destroyable part, GameObject target, string message)
+	{
+		GameObject counter = Obj(part.name + "_destroyed", null, part.transform.position);
+		part.notify_destroyed_counter = counter.AddComponent<destroyed_counter2>();
+		part.notify_destroyed_counter.destroyed_count = 1;
+		part.notify_destroyed_counter.run_events = true;
+		triggered_events e = counter.AddComponent<triggered_events>();
+		e.send_message_object = target;
+		e.send_message_string = message;
+	}
+
+	static void Set(Component c, string field, object value)
+	{
+		c.GetType().GetField(field).SetValue(c, value);
+	}
+
+	// a boss part the player's bullets can hit
+	static destroyable Part(string name, Transform parent, Vector3 pos, float health)
+	{
+		GameObject go = Obj(name, parent, pos);
+		destroyable d = Destroyable(go, health, eExplosionSetType.EXPLOSION_SET_PLANE);
+		d.deactivate_on_destroy = true;
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(10, 6, 10);
+		box.isTrigger = true;
+		return d;
+	}
+
+	static weapons EnemyWeapon(GameObject go, eBulletType type, float firerate)
+	{
+		weapons gun = go.AddComponent<weapons>();
+		gun.bullet_type = type;
+		gun.cannon_firerate = firerate;
+		gun.cannon_list = new Transform[] { go.transform };
+		return gun;
+	}
+
+	// the bosses: the pyramid (tesla in the other missions) with its turrets and spheres, the airship that ends the
+	// mission, a U-boat, a Panzerjager crushing a house, a bridge destroyed part by part
+	static void Bosses(camera_movement movement)
+	{
+		GameObject player = GameObject.Find("player");
+
+		GameObject pyramid_go = Obj("pyramid", null, new Vector3(0, -40, 660));
+		Component boss = pyramid_go.AddComponent(GameObject.Find("globals").GetComponent<globals>().gizmo_dir == "egypt" ? typeof(boss_pyramid) : typeof(boss_tesla));
+		destroyable[] turrets = new destroyable[4];
+		turret_controller[] controllers = new turret_controller[4];
+		for (int i = 0; i < 4; i++)
+		{
+			turrets[i] = Destroyable(Obj("pyramid_turret_" + i, pyramid_go.transform, new Vector3(-30 + 20 * i, 0, -20)), 4, eExplosionSetType.EXPLOSION_SET_TANK);
+			turrets[i].gameObject.AddComponent<ai_controller_spline>().keep_active_on_destroy = true;
+			controllers[i] = turrets[i].gameObject.AddComponent<turret_controller>();
+			controllers[i].turret_mesh = turrets[i].transform;
+			controllers[i].enabled = false;
+			EnemyWeapon(turrets[i].gameObject, eBulletType.BULLET_FLAK, 1);
+			CameraCollider(turrets[i].gameObject, new Vector3(10, 4, 10));
+			OnDestroyedSend(turrets[i], pyramid_go, "OnTurretDestroyed");
+			turrets[i].gameObject.SetActiveRecursively(false);
+		}
+		GameObject mover = Obj("pyramid_sphere_mover", pyramid_go.transform, Vector3.zero);
+		mover.AddComponent<position_shift>().pos_shift = new Vector3(0, 3, 0);
+		mover.GetComponent<position_shift>().enabled = false;
+		GameObject sphere = Obj("pyramid_sphere", mover.transform, new Vector3(0, 5, 0));
+		destroyable sphere_d = Destroyable(sphere, 1000, eExplosionSetType.EXPLOSION_SET_FACTORY);
+		sphere_d.reflect_damage_list = new GameObject[] { pyramid_go };
+		sphere_d.is_vulnerable = false;
+		sphere_d.bonus_type = eBonusType.BONUS_BOSS_10;
+		sphere.AddComponent<ai_controller_spline>().keep_active_on_destroy = true;
+		CameraCollider(sphere, new Vector3(12, 4, 12));
+		weapons sphere_gun = EnemyWeapon(Obj("pyramid_sphere_gun", sphere.transform, Vector3.zero), eBulletType.BULLET_PARTICLER_RED, 2);
+		GameObject trail = Emitter("pyramid_lightning_trail", pyramid_go.transform, 0).gameObject;
+		Set(boss, "turret_list", turrets);
+		Set(boss, "turret_controller_list", controllers);
+		Set(boss, "sphere_list", new GameObject[] { mover });
+		Set(boss, "sphere_move_list", new GameObject[] { mover });
+		Set(boss, "sphere_detroyable", sphere_d);
+		Set(boss, "sphere_weapon", sphere_gun);
+		Set(boss, "lighting_trail", trail);
+		Set(boss, "total_health", 60f);
+		Set(boss, "health_parts_all_cnt", 2);
+		mover.SetActiveRecursively(false);
+		trail.active = false;
+		Event(movement, "event_boss_turrets", 500, pyramid_go, "InitTurrets");
+		Event(movement, "event_boss_init", 520, pyramid_go, "InitBoss");
+
+		GameObject airship = Obj("airship", null, new Vector3(0, 0, 900));
+		boss_vzducholod ship = airship.AddComponent<boss_vzducholod>();
+		ship.enemy_plane = player;
+		ship.follow_camera = Obj("airship_follow_camera", airship.transform, Vector3.zero).AddComponent<FollowCamera>();
+		ship.follow_camera.follow_camera_dist = 150;
+		ship.follow_camera.follow_camera_stay_time = 60;
+		airship.AddComponent<SplineControllerEx>().DestroyAtEnd = false;
+		string[] parts = { "CanonLeft", "CanonRight", "RocketLeft", "RocketRight" };
+		weapons[] guns = new weapons[parts.Length];
+		for (int i = 0; i < parts.Length; i++)
+		{
+			destroyable part = Part("airship_" + parts[i], airship.transform, new Vector3(i % 2 == 0 ? -25 : 25, 0, i < 2 ? -10 : 10), 6);
+			guns[i] = EnemyWeapon(part.gameObject, i < 2 ? eBulletType.BULLET_PARTICLER_RED : eBulletType.BULLET_ROCKET, i < 2 ? 1 : 0.3f);
+			OnDestroyedSend(part, airship, parts[i] + "Destroyed");
+		}
+		ship.cannon_left = guns[0];
+		ship.cannon_right = guns[1];
+		ship.rocket_left = guns[2];
+		ship.rocket_right = guns[3];
+		ship.weapon_center = EnemyWeapon(Obj("airship_center_gun", airship.transform, new Vector3(0, 0, -15)), eBulletType.BULLET_FLAK, 2);
+		ship.weapon_center.gameObject.active = false;
+		foreach (string side in new string[] { "Left", "Right" })
+		{
+			destroyable engine = Part("airship_Engine" + side, airship.transform, new Vector3(side == "Left" ? -15 : 15, 0, 20), 8);
+			OnDestroyedSend(engine, airship, "Engine" + side + "Destroyed");
+			GameObject propeller = Obj("airship_propeller_" + side, airship.transform, new Vector3(side == "Left" ? -15 : 15, 0, 28));
+			rotator spin = airship.AddComponent<rotator>();
+			spin.rot_object = propeller.transform;
+			if (side == "Left")
+			{
+				ship.engine_left = engine.gameObject;
+				ship.vrtula_left = propeller;
+			}
+			else
+			{
+				ship.engine_right = engine.gameObject;
+				ship.vrtula_right = propeller;
+			}
+		}
+		Event(movement, "event_airship", 640, airship, "InitBoss");
+
+		GameObject uboat = Obj("u_boat", null, new Vector3(-60, -130, 560));
+		boss_u_boat boat = uboat.AddComponent<boss_u_boat>();
+		boat.turret_controller_list = new turret_controller[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject turret = Obj("u_boat_turret_" + i, uboat.transform, new Vector3(-8 + 16 * i, 5, 0));
+			boat.turret_controller_list[i] = turret.AddComponent<turret_controller>();
+			boat.turret_controller_list[i].turret_mesh = turret.transform;
+			EnemyWeapon(turret, eBulletType.BULLET_FLAK, 1);
+		}
+		uboat.AddComponent<position_shift>().pos_shift = new Vector3(0, 4, 0);
+		uboat.GetComponent<position_shift>().enabled = false;
+		Event(movement, "event_u_boat", 470, uboat, "StartBossEscape");
+		Event(movement, "event_u_boat_move", 470, uboat, "StartMovement");
+
+		GameObject panzer = Obj("panzerjager", null, new Vector3(60, -40, 540));
+		boss_panzerjager jager = panzer.AddComponent<boss_panzerjager>();
+		panzer.AddComponent<Rigidbody>().isKinematic = true;
+		BoxCollider tracks = panzer.AddComponent<BoxCollider>();
+		tracks.size = new Vector3(12, 8, 14);
+		tracks.isTrigger = true;
+		jager.explosion_volumetric = panzer.AddComponent<ExplosionVolumetric>();
+		jager.uv_shift_left = Obj("panzer_track_left", panzer.transform, new Vector3(-5, 0, 0)).AddComponent<uv_shift>();
+		jager.uv_shift_right = Obj("panzer_track_right", panzer.transform, new Vector3(5, 0, 0)).AddComponent<uv_shift>();
+		jager.uv_shift_left.gameObject.AddComponent<MeshRenderer>().sharedMaterial = Mat("panzer_track_left");
+		jager.uv_shift_right.gameObject.AddComponent<MeshRenderer>().sharedMaterial = Mat("panzer_track_right");
+		jager.hit_material_left = Mat("panzer_track_left_hit");
+		jager.hit_material_right = Mat("panzer_track_right_hit");
+		panzer.AddComponent<position_shift>().pos_shift = new Vector3(0, 0, 6);
+		panzer.GetComponent<position_shift>().enabled = false;
+		Event(movement, "event_panzerjager", 470, panzer, "StartMovement");
+		Scenery(GameObject.Find("destroyable_templates").GetComponent<DestroyableTemplatesList>().destroyable_list[0], new Vector3(60, -40, 580));
+
+		GameObject bridge = Obj("bridge", null, new Vector3(0, 0, 720));
+		destroyed_counter2 counter = bridge.AddComponent<destroyed_counter2>();
+		counter.destroyed_count = 1;
+		counter.run_events = true;
+		bridge.AddComponent<triggered_events>().show_info_text_id = TextID.TEXT_MISSION_COMPLETED;
+		AnimSpeedSet2 collapse = bridge.AddComponent<AnimSpeedSet2>();
+		collapse.animation_list = new Animation[] { Turning(bridge, "collapse", "localEulerAngles.x", 30, WrapMode.Once) };
+		collapse.on_start = false;
+		boss_parts bridge_parts = Obj("bridge_parts", bridge.transform, Vector3.zero).AddComponent<boss_parts>();
+		bridge_parts.health = 4;
+		bridge_parts.particle_explosion = BurstPrefab("bridge_explosion");
+		bridge_parts.parts_array = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			bridge_parts.parts_array[i] = Obj("bridge_part_" + i, bridge_parts.transform, new Vector3(-20 + 20 * i, 0, 0));
+			bridge_parts.parts_array[i].AddComponent<MeshRenderer>().sharedMaterial = Mat("bridge_part_" + i);
+		}
+		BoxCollider bridge_box = bridge_parts.gameObject.AddComponent<BoxCollider>();
+		bridge_box.size = new Vector3(60, 6, 6);
+		bridge_box.isTrigger = true;
+	}
+
+	// a legacy animation of one angle of its object, not started by itself
+	static Animation Turning(GameObject go, string name, string property, float angle, WrapMode wrap)
+	{
+		Animation animation = go.AddComponent<Animation>();
+		animation.clip = new AnimationClip();
+		animation.clip.name = name;
+		animation.clip.SetCurve("", typeof(Transform), property, AnimationCurve.Linear(0, 0, 2, angle));
+		animation.clip.wrapMode = wrap;
+		animation.AddClip(animation.clip, name);
+		animation.playAutomatically = false;
+		return animation;
+	}
+
+	// level events: the camera speeds up and slows down again, lights blink, a gate opens after a delay, the player
+	// loses and regains the controls, the sound resyncs, a pillar pair brings its arch down
+	static void LevelEvents(camera_movement movement)
+	{
+		GameObject player = GameObject.Find("player");
+
+		triggered_events rush = Event(movement, "event_rush", 440, player, "OnDisableControls");
+		rush.camera_speed_event = true;
+		rush.camera_speed = 16;
+		rush.resync_music = true;
+		GameObject gate = Obj("gate", null, new Vector3(0, -40, 520));
+		gate.AddComponent<MeshRenderer>();
+		gate.AddComponent<EnableDeactivateObjects>().deactivate_objects = new GameObject[] { Obj("gate_closed", null, new Vector3(0, -40, 520)) };
+		gate.active = false;
+		rush.activate_objects = new GameObject[] { gate };
+		rush.activate_delays = new float[] { 1 };
+		triggered_events calm = Event(movement, "event_calm", 480, player, "OnEnableControls");
+		calm.camera_restore_speed_event = true;
+
+		GameObject lights = Obj("blinking_lights", null, new Vector3(0, -40, 470));
+		activator_loop loop = lights.AddComponent<activator_loop>();
+		loop.time_interval = 0.5f;
+		loop.activate_objects = new GameObject[] { Obj("light_red", lights.transform, Vector3.zero) };
+		loop.deactivate_objects = new GameObject[] { Obj("light_green", lights.transform, Vector3.zero) };
+
+		GameObject windmill = Obj("windmill", null, new Vector3(-50, -40, 470));
+		AnimSpeedSet2 speed = windmill.AddComponent<AnimSpeedSet2>();
+		speed.animation_list = new Animation[] { Turning(windmill, "turn", "localEulerAngles.z", 360, WrapMode.Loop) };
+		speed.anim_speed = 2;
+
+		// a drawbridge hidden until its event shows it and lowers it
+		GameObject drawbridge = Obj("drawbridge", null, new Vector3(0, -40, 600));
+		AnimSpeedSet lowering = drawbridge.AddComponent<AnimSpeedSet>();
+		lowering.animation_list = new Animation[] { Turning(drawbridge, "lower", "localEulerAngles.x", 80, WrapMode.Once) };
+		triggered_events lower = Event(movement, "event_drawbridge", 560, drawbridge, "RunEvents");
+		lower.activate_objects = new GameObject[] { drawbridge };
+
+		// a factory that goes when both its chimneys are down
+		destroyable factory = Destroyable(Obj("factory", null, new Vector3(-40, -40, 600)), 1000, eExplosionSetType.EXPLOSION_SET_FACTORY);
+		destroyed_counter2 chimneys = factory.gameObject.AddComponent<destroyed_counter2>();
+		chimneys.destroyed_count = 2;
+		for (int i = 0; i < 2; i++)
+			Destroyable(Obj("chimney_" + i, null, new Vector3(-45 + 10 * i, -30, 600)), 2, eExplosionSetType.EXPLOSION_SET_FACTORY).notify_destroyed_counter = chimneys;
+
+		GameObject arch = Obj("arch", null, new Vector3(40, -40, 560));
+		Destroyable(arch, 1, eExplosionSetType.EXPLOSION_SET_FACTORY);
+		destroyed_counter pillars = arch.AddComponent<destroyed_counter>();
+		pillars.destroyed_count = 2;
+		for (int i = 0; i < 2; i++)
+		{
+			destroyable pillar = Destroyable(Obj("pillar_" + i, null, new Vector3(30 + 20 * i, -40, 560)), 2, eExplosionSetType.EXPLOSION_SET_FACTORY);
+			pillar.on_path_destroy = new GameObject[] { arch };
+			// its hit box is carried onto the player's plane
+			CameraColliderPlane plane = Obj("camera_collider_plane", pillar.transform, Vector3.zero).AddComponent<CameraColliderPlane>();
+			plane.collider_root = Obj("pillar_collider_root_" + i, null, pillar.transform.position).transform;
+			GameObject hit_box = Obj("pillar_hit_box_" + i, plane.collider_root, Vector3.zero);
+			hit_box.AddComponent<BoxCollider>().size = new Vector3(8, 4, 8);
+			hit_box.GetComponent<BoxCollider>().isTrigger = true;
+			hit_box.AddComponent<CameraColliderChild>();
+		}
 	}
 }

@@ -13,11 +13,19 @@ public class EndStateTests
 		return game;
 	}
 
-	static void RunUntil(Game game, System.Func<bool> condition, int max_frames)
+	internal static void RunUntil(Game game, System.Func<bool> condition, int max_frames)
 	{
 		for (int i = 0; i < max_frames / 10 && !condition(); i++)
 			game.Run("frames 10");
 		Assert.True(condition());
+	}
+
+	// some enemies down, then the airship boss that ends the mission goes
+	static void WinMission(Game game)
+	{
+		RunUntil(game, () => globals.s_destroyed_enemies_count > 0, 1500);
+		GameObject.Find("airship").SendMessage("OnForcedDestroy");
+		RunUntil(game, () => player_controller.s_paused, 400);
 	}
 
 	[Fact]
@@ -89,9 +97,8 @@ public class EndStateTests
 	{
 		using (Game game = Mission(null))
 		{
-			GameObject.Find("event_level_win").active = false;
 			player_controller.s_instance.lifes_cnt = 100;
-			RunUntil(game, () => PlayerPrefs.GetInt("level_ix") == 6, 3500);
+			RunUntil(game, () => PlayerPrefs.GetInt("level_ix") == 6, 3600);
 			Assert.Equal(0, PlayerPrefs.GetInt("MissionPassedIx"));
 			Assert.Equal(1, PlayerPrefs.GetInt("MissionUnlockedIx"));
 			Assert.False(PlayerPrefs.HasKey("camera_pos_z"));
@@ -105,7 +112,7 @@ public class EndStateTests
 		{
 			player_controller.s_instance.lifes_cnt = 100;
 			player_controller.s_player_coins = 77;
-			RunUntil(game, () => player_controller.s_paused, 3500);
+			WinMission(game);
 			game.Run("frames 3");
 			Assert.Equal(3, Application.loadedLevel);
 			Assert.True(game.Shows("Mission Completed"));
@@ -146,7 +153,7 @@ public class EndStateTests
 		using (Game game = Mission(null))
 		{
 			player_controller.s_instance.lifes_cnt = 100;
-			RunUntil(game, () => player_controller.s_paused, 3500);
+			WinMission(game);
 			int overall = globals.s_stats_overall_killed[1];
 			Assert.True(overall > 0);
 			Assert.Equal(overall, PlayerPrefs.GetInt("sta1"));

@@ -141,7 +141,7 @@ public class boss_tesla : MonoBehaviour{
 						count ++;
 						turret_controller_list[i].gameObject.active = true;
 						turret_controller_list[i].SendMessage("SetFirerate", (1f/alives));
-						turret_controller_list[i].SendMessage("SetShootDelay", count);
+						turret_controller_list[i].SendMessage("SetShootDelay", (float)count);
 						turret_list[i].OnSetVulnerable();
 						turret_list[i].gameObject.SendMessage("AddToEnemyList");
 					}

@@ -78,7 +78,7 @@ public class boss_parts : MonoBehaviour
 
             //---boss bridge explosion---
             if (destroyed_parts_cnt == 2)
-                transform.parent.gameObject.SendMessage("OnObjectDestroy", part_tr);
+                transform.parent.gameObject.SendMessage("OnObjectDestroyed", part_tr);
 
             
             part_tr.renderer.material.color = new Color(0.2f, 0.2f, 0.2f, 1);

@@ -241,13 +241,8 @@ public class ai_controller_spline : MonoBehaviour
 	public virtual void OnSpawn()
 	{
 		alive											= true;
-		enemy_list_ix 									= globals.s_instance.AddEnemy(this.gameObject, (m_enemy_info && m_enemy_info.IsAirplane()) ?  
-																						((this.gameObject.layer == 10) ? 
-																						eActiveEnemyType.AET_ENEMY_AIRPLANE_BOSS : 
-																						eActiveEnemyType.AET_ENEMY_AIRPLANE) : 
-																						((this.gameObject.layer == 10) ? 
-																						eActiveEnemyType.AET_ENEMY_SHIP_BOSS : 
-																						eActiveEnemyType.AET_ENEMY_SHIP));
+		enemy_list_ix									= -1;
+		AddToEnemyList();
 		m_shoots_cnt									= 0;
 		m_shoots_firerate								= 1;
 		
@@ -938,6 +933,21 @@ public class ai_controller_spline : MonoBehaviour
 			
 			yield return null;			
 		}
+	}
+	
+	// add to active enemies list
+	public virtual void AddToEnemyList()
+	{
+		if (enemy_list_ix != -1)
+			return;
+		
+		enemy_list_ix 									= globals.s_instance.AddEnemy(this.gameObject, (m_enemy_info && m_enemy_info.IsAirplane()) ?  
+																						((this.gameObject.layer == 10) ? 
+																						eActiveEnemyType.AET_ENEMY_AIRPLANE_BOSS : 
+																						eActiveEnemyType.AET_ENEMY_AIRPLANE) : 
+																						((this.gameObject.layer == 10) ? 
+																						eActiveEnemyType.AET_ENEMY_SHIP_BOSS : 
+																						eActiveEnemyType.AET_ENEMY_SHIP));
 	}
 	
 	// remove from active enemies list

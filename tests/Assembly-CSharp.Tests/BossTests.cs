@@ -1,0 +1,221 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Bosses and level events.
+public class BossTests
+{
+	// a mission started, the player holding fire so that only the test's own shots count
+	static Game Flying(int level)
+	{
+		Game game = new Game(level, () => gui_main_menu.s_initialized = true);
+		game.Run("frames 12", "click 160 400", "frames 20");
+		player_controller.s_instance.GetActiveWeapons().EnableShooting(false);
+		player_controller.s_instance.lifes_cnt = 100;
+		return game;
+	}
+
+	static GameObject Find(string name)
+	{
+		return Engine.AllObjects().First(go => go.name == name);
+	}
+
+	static object Private(Component component, string field)
+	{
+		return component.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(component);
+	}
+
+	static void Kill(Game game, GameObject part)
+	{
+		part.GetComponent<destroyable>().OnDamage(100);
+		game.Run("frames 1");
+	}
+
+	[Theory]
+	[InlineData(5)]
+	[InlineData(13)]
+	public void TheTurretBossShowsItsSphereEverySecondTurretDownAndGoesWithItsLastHealthPart(int level)
+	{
+		using (Game game = Flying(level))
+		{
+			destroyable[] turrets = Enumerable.Range(0, 4).Select(i => Find("pyramid_turret_" + i).GetComponent<destroyable>()).ToArray();
+			destroyable sphere = Find("pyramid_sphere").GetComponent<destroyable>();
+			GameObject mover = Find("pyramid_sphere_mover");
+			GameObject trail = Find("pyramid_lightning_trail");
+			Assert.NotNull(Find("pyramid").GetComponent(level == 13 ? "boss_pyramid" : "boss_tesla"));
+			EndStateTests.RunUntil(game, () => turrets[3].gameObject.active, 2000);
+			Kill(game, turrets[0].gameObject);
+			Assert.False(turrets[0].IsDestroyed());
+			EndStateTests.RunUntil(game, () => turrets[0].GetComponent<turret_controller>().enabled, 200);
+			Assert.NotEqual(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
+			Kill(game, turrets[1].gameObject);
+			Assert.True(turrets[0].gameObject.active);
+			Assert.False(mover.active);
+			Kill(game, turrets[2].gameObject);
+			game.Run("frames 1");
+			Assert.False(turrets[0].gameObject.active);
+			Assert.Equal(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
+			Assert.True(sphere.gameObject.active);
+			float sphere_y = sphere.transform.position.y;
+			sphere.OnDamage(30);
+			game.Run("frames 155");
+			Assert.True(sphere.transform.position.y > sphere_y + 10);
+			Assert.True(trail.active);
+			Assert.Equal(2, trail.particleEmitter.particleCount);
+			Assert.NotEqual(-1, Private(sphere.GetComponent<ai_controller_spline>(), "enemy_list_ix"));
+			sphere.OnDamage(30);
+			Assert.False(trail.active);
+			Assert.False(sphere.gameObject.active);
+			game.Run("frames 155");
+			Assert.False(mover.active);
+			Assert.True(turrets[0].gameObject.active);
+			Assert.True(turrets[3].gameObject.active);
+			Assert.Equal(2f, Private(turrets[3].GetComponent<weapons>(), "m_first_shoot_delay"));
+			Assert.Equal(2f, Private(turrets[3].GetComponent<weapons>(), "m_cannon_timer"));
+			Kill(game, turrets[0].gameObject);
+			Kill(game, turrets[3].gameObject);
+			game.Run("frames 155");
+			Assert.True(sphere.transform.position.y > sphere_y + 10);
+			sphere.OnDamage(30);
+			Assert.True(sphere.IsDestroyed());
+			Assert.False(mover.active);
+		}
+	}
+
+	[Fact]
+	public void TheAirshipChangesWeaponsAsItsPartsGoAndItsLastEngineEndsTheMission()
+	{
+		using (Game game = Flying(5))
+		{
+			boss_vzducholod ship = Find("airship").GetComponent<boss_vzducholod>();
+			EndStateTests.RunUntil(game, () => !ship.engine_left.active, 2500);
+			Assert.True(ship.cannon_left.IsShootingEnabled());
+			Assert.False(ship.rocket_left.gameObject.active);
+			game.Run("frames 120");
+			Assert.InRange(ship.transform.position.z - Camera.main.transform.position.z, 145, 160);
+			Kill(game, ship.cannon_left.gameObject);
+			Assert.False(ship.cannon_left.IsShootingEnabled());
+			Assert.True(ship.rocket_left.IsShootingEnabled());
+			Kill(game, ship.cannon_right.gameObject);
+			Kill(game, ship.rocket_left.gameObject);
+			Assert.False(ship.weapon_center.gameObject.active);
+			Kill(game, ship.rocket_right.gameObject);
+			Assert.True(ship.weapon_center.IsShootingEnabled());
+			Assert.True(ship.engine_left.active);
+			Kill(game, ship.engine_left);
+			game.Run("frames 30");
+			Component[] propellers = ship.GetComponents(typeof(rotator));
+			Assert.True(((rotator) propellers[0]).rot_speed < 1);
+			Assert.Equal(1, ((rotator) propellers[1]).rot_speed);
+			int score = player_controller.s_player_score;
+			Kill(game, ship.engine_right);
+			Assert.Equal(score + 1000, player_controller.s_player_score);
+			Assert.False(ship.weapon_center.gameObject.active);
+			game.Run("frames 225");
+			Assert.Equal(1, AudioListener.volume);
+			game.Run("frames 20");
+			Assert.Equal(0, AudioListener.volume);
+		}
+	}
+
+	[Fact]
+	public void TheUBoatHidesItsTurretsAboveItsLineAndThePanzerjagerCrushesTheHouseInItsWay()
+	{
+		using (Game game = Flying(5))
+		{
+			GameObject turret = Find("u_boat_turret_0");
+			boss_panzerjager panzer = Find("panzerjager").GetComponent<boss_panzerjager>();
+			GameObject house = Engine.AllObjects().First(go => go.name == "house(Clone)" && go.transform.position.z == 580);
+			EndStateTests.RunUntil(game, () => !turret.active, 2000);
+			Assert.InRange(turret.transform.position.y, -121, -118);
+			Find("u_boat").SendMessage("InvertMovement");
+			game.Run("frames 30");
+			Assert.True(turret.active);
+			Assert.Equal(-0.5f, panzer.uv_shift_left.u_shift);
+			panzer.transform.Rotate(0, 20, 0);
+			game.Run("frames 1");
+			Assert.Equal(0.15f, panzer.uv_shift_right.u_shift);
+			float track = panzer.uv_shift_right.GetUVPos().x;
+			game.Run("frames 1");
+			Assert.Equal(track, panzer.hit_material_right.mainTextureOffset.x, 4);
+			EndStateTests.RunUntil(game, () => !house.active, 300);
+			Assert.True(house.GetComponent<ObjectReference>().object_reference.active);
+		}
+	}
+
+	[Fact]
+	public void TheBridgeLosesItsPartsOneByOneAndItsLastBringsItDown()
+	{
+		using (Game game = Flying(5))
+		{
+			GameObject parts = Find("bridge_parts");
+			parts.SendMessage("OnDamage", 4f);
+			Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1), Find("bridge_part_0").renderer.material.color);
+			Assert.Equal(1, Find("bridge_part_0").transform.childCount);
+			parts.SendMessage("OnDamage", 2f);
+			Assert.NotEqual(new Color(0.2f, 0.2f, 0.2f, 1), Find("bridge_part_1").renderer.material.color);
+			parts.SendMessage("OnDamage", 2f);
+			Assert.False(player_controller.s_instance.gui_info_text.gameObject.active);
+			parts.SendMessage("OnDamage", 4f);
+			game.Run("frames 30");
+			Assert.Equal("Mission Completed", player_controller.s_instance.gui_info_text.text);
+			Assert.True(Find("bridge").transform.localEulerAngles.x > 5);
+		}
+	}
+
+	[Fact]
+	public void CameraEventsRushAndCalmTheFlightAndShowTheGateAndTheDrawbridgeInTime()
+	{
+		using (Game game = Flying(5))
+		{
+			GameObject gate = Find("gate");
+			GameObject drawbridge = Find("drawbridge");
+			Assert.False(drawbridge.active);
+			EndStateTests.RunUntil(game, () => camera_movement.s_speed > 8, 1700);
+			float x = player_controller.s_player_transform.position.x;
+			game.Run("down 160 300", "move 300 300", "frames 10", "up");
+			Assert.Equal(x, player_controller.s_player_transform.position.x, 1);
+			Assert.False(gate.active);
+			game.Run("frames 30");
+			Assert.True(gate.active);
+			Assert.False(Find("gate_closed").active);
+			EndStateTests.RunUntil(game, () => camera_movement.s_speed == 8, 300);
+			game.Run("down 160 300", "move 300 300", "frames 10", "up");
+			Assert.True(player_controller.s_player_transform.position.x > x + 5);
+			EndStateTests.RunUntil(game, () => drawbridge.active, 600);
+			game.Run("frames 30");
+			Assert.InRange(drawbridge.transform.localEulerAngles.x, 10, 79);
+			game.Run("frames 60");
+			Assert.Equal(80, drawbridge.transform.localEulerAngles.x, 1);
+		}
+	}
+
+	[Fact]
+	public void CountersBringDownTheArchAndTheFactoryAndLoopsKeepBlinkingAndTurning()
+	{
+		using (Game game = Flying(5))
+		{
+			GameObject red = Find("light_red");
+			EndStateTests.RunUntil(game, () => red.active != Find("light_green").active, 30);
+			bool red_on = red.active;
+			game.Run("frames 15");
+			Assert.NotEqual(red_on, red.active);
+			float angle = Find("windmill").transform.localEulerAngles.z;
+			game.Run("frames 10");
+			Assert.Equal(120, Mathf.Repeat(Find("windmill").transform.localEulerAngles.z - angle, 360), 1);
+
+			EndStateTests.RunUntil(game, () => Camera.main.transform.position.z > 300, 1500);
+			Assert.Equal(player_controller.s_player_height, Find("pillar_collider_root_0").transform.position.y, 2);
+			Find("pillar_hit_box_0").SendMessage("OnDamage", 5f);
+			Assert.True(Find("pillar_0").GetComponent<destroyable>().IsDestroyed());
+			Assert.False(Find("arch").GetComponent<destroyable>().IsDestroyed());
+			Find("pillar_hit_box_1").SendMessage("OnDamage", 5f);
+			Assert.True(Find("arch").GetComponent<destroyable>().IsDestroyed());
+			Find("chimney_0").GetComponent<destroyable>().OnDamage(5);
+			Assert.False(Find("factory").GetComponent<destroyable>().IsDestroyed());
+			Find("chimney_1").GetComponent<destroyable>().OnDamage(5);
+			Assert.True(Find("factory").GetComponent<destroyable>().IsDestroyed());
+		}
+	}
+}
