@@ -56,6 +56,7 @@ public static class Levels
 		{
 			styles[i] = new GUIStyle();
 			styles[i].name = s_style_names[i];
+			styles[i].font = new Font(s_style_names[i] + "_font");
 		}
 		skin.customStyles = styles;
 		return skin;

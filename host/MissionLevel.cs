@@ -139,6 +139,7 @@ public static class MissionLevel
 		LevelEnd(camera.GetComponent<camera_movement>(), skin);
 		Bosses(camera.GetComponent<camera_movement>());
 		LevelEvents(camera.GetComponent<camera_movement>());
+		Effects(skin);
 		Levels.Music();
 	}
 
@@ -159,6 +160,12 @@ public static class MissionLevel
 		bullet_set.bullet_particler_9mm = EnemyParticles("bullet_particler_9mm", weapons_go.transform, 80, 2);
 		bullet_set.bullet_particler_18mm = EnemyParticles("bullet_particler_18mm", weapons_go.transform, 80, 4);
 		bullet_set.bullet_particler_red = EnemyParticles("bullet_particler_red", weapons_go.transform, 60, 5);
+		// the wing planes shoot blue particles that damage what they hit
+		bullet_set.bullet_particler_blue = Emitter("bullet_particler_blue", weapons_go.transform, 80);
+		WorldParticleCollider blue_hits = bullet_set.bullet_particler_blue.gameObject.AddComponent<WorldParticleCollider>();
+		blue_hits.sendCollisionMessage = true;
+		blue_hits.collidesWith = ~(1 << c_player_layer);
+		bullet_set.bullet_particler_blue.gameObject.AddComponent<particle_damage_player>().damage = 1;
 
 		ExplosionSetList explosion_list = weapons_go.AddComponent<ExplosionSetList>();
 		explosion_list.explosion_set_plane = ExplosionSet("explosion_set_plane", weapons_go.transform);
@@ -333,8 +340,8 @@ public static class MissionLevel
 		player.plane_models_list[2].player_special_weapon = flamethrower;
 
 		// the wing planes and the turret that upgrades bring
-		player.side_plane_left = SidePlane("side_plane_left", gun_bullets);
-		player.side_plane_right = SidePlane("side_plane_right", gun_bullets);
+		player.side_plane_left = SidePlane("side_plane_left");
+		player.side_plane_right = SidePlane("side_plane_right");
 		shield.side_plane_effects = new GameObject[] { Obj("shield_left", player.side_plane_left.transform, Vector3.zero), Obj("shield_right", player.side_plane_right.transform, Vector3.zero) };
 		player.turret_player = Obj("turret_player", player_go.transform, new Vector3(0, 2, -2));
 		turret_controller player_turret = player.turret_player.AddComponent<turret_controller>();
@@ -380,12 +387,14 @@ public static class MissionLevel
 		return gun;
 	}
 
-	static SidePlane SidePlane(string name, BulletsManager pool)
+	static SidePlane SidePlane(string name)
 	{
 		SidePlane plane = Obj(name, null, Vector3.zero).AddComponent<SidePlane>();
 		plane.shadow = Obj(name + "_shadow", plane.transform, Vector3.zero).transform;
 		plane.explosion_destroyed = Explosion(name + "_explosion", plane.transform);
-		plane.weapons_list = new weapons[] { PlayerGun(name + "_gun_1", plane.transform, pool, 1), PlayerGun(name + "_gun_2", plane.transform, pool, 2) };
+		plane.weapons_list = new weapons[] { PlayerGun(name + "_gun_1", plane.transform, null, 1), PlayerGun(name + "_gun_2", plane.transform, null, 2) };
+		foreach (weapons gun in plane.weapons_list)
+			gun.bullet_type = eBulletType.BULLET_PARTICLER_BLUE;
 		SetLayer(plane.gameObject, c_player_layer);
 		return plane;
 	}
@@ -1001,5 +1010,110 @@ public static class MissionLevel
 			hit_box.GetComponent<BoxCollider>().isTrigger = true;
 			hit_box.AddComponent<CameraColliderChild>();
 		}
+	}
+
+	static GameObject Textured(string name, Vector3 pos)
+	{
+		GameObject go = Obj(name, null, pos);
+		go.AddComponent<MeshRenderer>().sharedMaterial = Mat(name);
+		return go;
+	}
+
+	// a building that a bomb's blast replaces with its wreck
+	static GameObject Blown(string name, Vector3 pos, int layer)
+	{
+		GameObject go = Textured(name, pos);
+		go.layer = layer;
+		go.AddComponent<BoxCollider>().size = new Vector3(12, 10, 12);
+		GameObject wreck = Textured(name + "_wreck", pos);
+		wreck.active = false;
+		go.AddComponent<ObjectReference>().object_reference = wreck;
+		return go;
+	}
+
+	// a bomber that falls when shot down; a controlled one glides ahead of the camera before it drops
+	static Falling Bomber(string name, Vector3 pos, float controlled_fall_timer)
+	{
+		GameObject go = Obj(name, null, pos);
+		destroyable d = Destroyable(go, 2, eExplosionSetType.EXPLOSION_SET_NONE);
+		d.physical_self = controlled_fall_timer == 0;
+		d.enemy_type = eEnemyType.ET_B;
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = new Vector3(10, 4, 8);
+		box.isTrigger = true;
+		ExplosionVolumetric blast = go.AddComponent<ExplosionVolumetric>();
+		blast.explosion_radius = 20;
+		blast.explosion_damage = 10;
+		Falling falling = go.AddComponent<Falling>();
+		falling.explosion_set = GameObject.Find("explosion_set_plane").GetComponent<ExplosionSet>();
+		falling.falling_particle = BurstPrefab(name + "_smoke");
+		falling.controlled_fall_timer = controlled_fall_timer;
+		falling.controlled_pos = new Vector3(pos.x, -30, 60);
+		return falling;
+	}
+
+	// effects: moving textures and meshes, animated materials and clip events, helpers that only draw in the editor,
+	// particles, the enemy's particle cloud and flamethrower, bombers that fall, buildings that blasts bring down
+	static void Effects(GUISkin skin)
+	{
+		Textured("river", new Vector3(0, -41, 80)).AddComponent<uv_shift_water>();
+		Textured("cloud_shadows", new Vector3(-40, -41, 90)).AddComponent<uv_shift_lightmap>().v_shift = 0.1f;
+		Textured("fire_glow", new Vector3(-30, -40, 100)).AddComponent<uv_shift_lightmap_random>();
+		Textured("hangar_glass", new Vector3(30, -40, 100)).AddComponent<uv_shift_reflective>();
+		uv_shift_tiled fire = Textured("fire_sheet", new Vector3(-30, -38, 100)).AddComponent<uv_shift_tiled>();
+		fire.u_tiles = 4;
+		fire.v_tiles = 2;
+		GameObject sea = Textured("sea", new Vector3(40, -41, 120));
+		Mesh waves = new Mesh();
+		waves.vertices = new Vector3[] { new Vector3(0, 0, 0), new Vector3(10, 0, 0), new Vector3(0, 0, 10), new Vector3(10, 0, 10) };
+		waves.triangles = new int[] { 0, 2, 1, 1, 2, 3 };
+		sea.AddComponent<MeshFilter>().sharedMesh = waves;
+		sea.AddComponent<mesh_waves>();
+		GameObject beacon = Textured("beacon", new Vector3(20, -35, 110));
+		beacon.AddComponent<Animation>();
+		beacon.AddComponent<MaterialAnimation>();
+		GameObject flag = Obj("flag", null, new Vector3(-20, -35, 110));
+		flag.AddComponent<Animation>();
+		flag.AddComponent<AnimationEventTest>().prefab = BurstPrefab("flag_sparks");
+		GameObject marker = Textured("path_marker", new Vector3(0, -40, 110));
+		marker.AddComponent<AnimationGizmo>().child_obj = Obj("path_marker_child", marker.transform, Vector3.zero).transform;
+		marker.AddComponent<test>();
+		GameObject rock = Obj("rock", null, new Vector3(-50, -40, 130));
+		rock.AddComponent<BoxCollider>().isTrigger = true;
+		rock.AddComponent<obstacle>();
+		GameObject.Find("gui_info_text").AddComponent<FontChange>().mySkin = skin;
+
+		// an enemy smoke cloud left of the player's way, filled before it is seen
+		ParticleEmitter cloud = EnemyParticles("enemy_cloud", null, 0, 1);
+		cloud.transform.position = new Vector3(-25, 0, 130);
+		cloud.minEmission = cloud.maxEmission = 10;
+		cloud.rndVelocity = new Vector3(2, 0, 2);
+		cloud.emit = true;
+		cloud.gameObject.AddComponent<particle_simulate>();
+		// an enemy flamethrower blowing across it
+		ParticleEmitter flames = Emitter("enemy_flamethrower", null, 0);
+		flames.transform.position = new Vector3(-65, 0, 170);
+		flames.localVelocity = new Vector3(40, 0, 0);
+		flames.minEmission = flames.maxEmission = 20;
+		flames.emit = true;
+		WorldParticleCollider burn = flames.gameObject.AddComponent<WorldParticleCollider>();
+		burn.sendCollisionMessage = true;
+		burn.collidesWith = 1 << c_player_layer;
+		flames.gameObject.AddComponent<particle_damage_FlameThrower>().damage = 1;
+
+		// the factory's smoke when its chimneys are down
+		particle_emit smoke = GameObject.Find("factory").AddComponent<particle_emit>();
+		smoke.particle_emitter = Emitter("factory_smoke", smoke.transform, 0);
+		smoke.particle_emitter.minEmission = smoke.particle_emitter.maxEmission = 10;
+		smoke.on_destroy = true;
+		smoke.deactivate_self = false;
+
+		Bomber("bomber", new Vector3(-60, 0, 250), 0);
+		Bomber("bomber_gliding", new Vector3(60, 0, 250), 1.5f);
+		Blown("drakon_factory", new Vector3(-60, -40, 250), ExplosionVolumetric.s_factory_layer);
+		GameObject fuel = Obj("fuel_depot", null, new Vector3(60, -40, 250));
+		fuel.layer = ExplosionVolumetric.s_explosive_layer;
+		fuel.AddComponent<BoxCollider>().size = new Vector3(12, 10, 12);
+		Destroyable(fuel, 5, eExplosionSetType.EXPLOSION_SET_FACTORY);
 	}
 }

@@ -256,7 +256,27 @@ public static class Program
 						catch (Exception)
 						{
 						}
+			if (c is Renderer)
+				foreach (Material m in ((Renderer)c).sharedMaterials)
+					Console.WriteLine("    material " + Show(m) + MaterialValues(m));
+			if (c is MeshFilter && ((MeshFilter)c).sharedMesh != null)
+				Console.WriteLine("    vertices = " + Show(((MeshFilter)c).sharedMesh.vertices));
 		}
+	}
+
+	// the material properties the game's scripts animate, those that are set
+	static string MaterialValues(Material m)
+	{
+		string text = "";
+		if (m == null)
+			return text;
+		foreach (string name in new string[] { "_MainTex", "_LightMap", "_Reflect" })
+			if (m.HasProperty(name))
+				text += " " + name + ".offset = (" + F(m.GetTextureOffset(name).x) + ", " + F(m.GetTextureOffset(name).y) + ")";
+		text += " _Color = " + m.color;
+		if (m.HasProperty("_MainTex.rotation"))
+			text += " _MainTex.rotation = " + F(m.GetFloat("_MainTex.rotation"));
+		return text;
 	}
 
 	static string Show(object value)
