@@ -142,6 +142,18 @@ public class EffectTests
 	}
 
 	[Fact]
+	public void OnALandscapeScreenTheCameraTakesItsWidescreenPlace()
+	{
+		using (Game game = new Game(5, () => { gui_main_menu.s_initialized = true; Screen.s_width = 480; Screen.s_height = 320; }))
+		{
+			game.Run("frames 1");
+			Assert.Equal(110, Camera.main.transform.position.y);
+			Assert.InRange(Camera.main.transform.position.z, -60, -59);
+			Assert.Equal(400, Camera.main.farClipPlane);
+		}
+	}
+
+	[Fact]
 	public void OnAndroidTheMenuPauseAndGameOverScreensShowTheBannerAndTheGameHidesIt()
 	{
 		using (Game game = WithAds())

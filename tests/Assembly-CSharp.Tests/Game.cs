@@ -35,6 +35,8 @@ public sealed class Game : IDisposable
 		Engine.Reset();
 		Input.Reset();
 		Application.s_platform = RuntimePlatform.WindowsPlayer;
+		Screen.s_width = 320;
+		Screen.s_height = 480;
 		Application.s_quit = false;
 		AudioListener.volume = 1f;
 		RestoreStatics();
