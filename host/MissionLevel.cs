@@ -612,7 +612,8 @@ public static class MissionLevel
 		camera_event.spline_parent = camera_path;
 		camera_event.spline_main_camera = true;
 
-		movement.trigger_list = new Transform[] { movement.trigger_list[0], wave_path.transform, wave_static.transform, wave_follow.transform, wave_dogfight.transform, camera_event.transform };
+		foreach (Component trigger in new Component[] { wave_path, wave_static, wave_follow, wave_dogfight, camera_event })
+			Trigger(movement, trigger.transform);
 
 		Obj("world_clipper", null, Vector3.zero).AddComponent<WorldClipper>();
 
@@ -669,7 +670,7 @@ public static class MissionLevel
 		}
 		clipper.renderer_list_check_out = clipper.renderer_list_check_in;
 
-		movement.trigger_list = new Transform[] { movement.trigger_list[0], movement.trigger_list[1], movement.trigger_list[2], movement.trigger_list[3], movement.trigger_list[4], movement.trigger_list[5], shop_event.transform };
+		Trigger(movement, shop_event.transform);
 	}
 
 	// an intact object and its wreck
@@ -1019,18 +1020,6 @@ public static class MissionLevel
 		return go;
 	}
 
-	// a building that a bomb's blast replaces with its wreck
-	static GameObject Blown(string name, Vector3 pos, int layer)
-	{
-		GameObject go = Textured(name, pos);
-		go.layer = layer;
-		go.AddComponent<BoxCollider>().size = new Vector3(12, 10, 12);
-		GameObject wreck = Textured(name + "_wreck", pos);
-		wreck.active = false;
-		go.AddComponent<ObjectReference>().object_reference = wreck;
-		return go;
-	}
-
 	// a bomber that falls when shot down; a controlled one glides ahead of the camera before it drops
 	static Falling Bomber(string name, Vector3 pos, float controlled_fall_timer)
 	{
@@ -1110,7 +1099,7 @@ public static class MissionLevel
 
 		Bomber("bomber", new Vector3(-60, 0, 250), 0);
 		Bomber("bomber_gliding", new Vector3(60, 0, 250), 1.5f);
-		Blown("drakon_factory", new Vector3(-60, -40, 250), ExplosionVolumetric.s_factory_layer);
+		Scenery(Template("drakon_factory", ExplosionVolumetric.s_factory_layer), new Vector3(-60, -40, 250));
 		GameObject fuel = Obj("fuel_depot", null, new Vector3(60, -40, 250));
 		fuel.layer = ExplosionVolumetric.s_explosive_layer;
 		fuel.AddComponent<BoxCollider>().size = new Vector3(12, 10, 12);

@@ -16,11 +16,6 @@ public class BossTests
 		return game;
 	}
 
-	static GameObject Find(string name)
-	{
-		return Engine.AllObjects().First(go => go.name == name);
-	}
-
 	static object Private(Component component, string field)
 	{
 		return component.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(component);
@@ -39,15 +34,15 @@ public class BossTests
 	{
 		using (Game game = Flying(level))
 		{
-			destroyable[] turrets = Enumerable.Range(0, 4).Select(i => Find("pyramid_turret_" + i).GetComponent<destroyable>()).ToArray();
-			destroyable sphere = Find("pyramid_sphere").GetComponent<destroyable>();
-			GameObject mover = Find("pyramid_sphere_mover");
-			GameObject trail = Find("pyramid_lightning_trail");
-			Assert.NotNull(Find("pyramid").GetComponent(level == 13 ? "boss_pyramid" : "boss_tesla"));
-			EndStateTests.RunUntil(game, () => turrets[3].gameObject.active, 2000);
+			destroyable[] turrets = Enumerable.Range(0, 4).Select(i => Game.Find("pyramid_turret_" + i).GetComponent<destroyable>()).ToArray();
+			destroyable sphere = Game.Find("pyramid_sphere").GetComponent<destroyable>();
+			GameObject mover = Game.Find("pyramid_sphere_mover");
+			GameObject trail = Game.Find("pyramid_lightning_trail");
+			Assert.NotNull(Game.Find("pyramid").GetComponent(level == 13 ? "boss_pyramid" : "boss_tesla"));
+			game.RunUntil(() => turrets[3].gameObject.active, 2000);
 			Kill(game, turrets[0].gameObject);
 			Assert.False(turrets[0].IsDestroyed());
-			EndStateTests.RunUntil(game, () => turrets[0].GetComponent<turret_controller>().enabled, 200);
+			game.RunUntil(() => turrets[0].GetComponent<turret_controller>().enabled, 200);
 			Assert.NotEqual(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
 			Kill(game, turrets[1].gameObject);
 			Assert.True(turrets[0].gameObject.active);
@@ -88,8 +83,8 @@ public class BossTests
 	{
 		using (Game game = Flying(5))
 		{
-			boss_vzducholod ship = Find("airship").GetComponent<boss_vzducholod>();
-			EndStateTests.RunUntil(game, () => !ship.engine_left.active, 2500);
+			boss_vzducholod ship = Game.Find("airship").GetComponent<boss_vzducholod>();
+			game.RunUntil(() => !ship.engine_left.active, 2500);
 			Assert.True(ship.cannon_left.IsShootingEnabled());
 			Assert.False(ship.rocket_left.gameObject.active);
 			game.Run("frames 120");
@@ -124,12 +119,12 @@ public class BossTests
 	{
 		using (Game game = Flying(5))
 		{
-			GameObject turret = Find("u_boat_turret_0");
-			boss_panzerjager panzer = Find("panzerjager").GetComponent<boss_panzerjager>();
+			GameObject turret = Game.Find("u_boat_turret_0");
+			boss_panzerjager panzer = Game.Find("panzerjager").GetComponent<boss_panzerjager>();
 			GameObject house = Engine.AllObjects().First(go => go.name == "house(Clone)" && go.transform.position.z == 580);
-			EndStateTests.RunUntil(game, () => !turret.active, 2000);
+			game.RunUntil(() => !turret.active, 2000);
 			Assert.InRange(turret.transform.position.y, -121, -118);
-			Find("u_boat").SendMessage("InvertMovement");
+			Game.Find("u_boat").SendMessage("InvertMovement");
 			game.Run("frames 30");
 			Assert.True(turret.active);
 			Assert.Equal(-0.5f, panzer.uv_shift_left.u_shift);
@@ -139,7 +134,7 @@ public class BossTests
 			float track = panzer.uv_shift_right.GetUVPos().x;
 			game.Run("frames 1");
 			Assert.Equal(track, panzer.hit_material_right.mainTextureOffset.x, 4);
-			EndStateTests.RunUntil(game, () => !house.active, 300);
+			game.RunUntil(() => !house.active, 300);
 			Assert.True(house.GetComponent<ObjectReference>().object_reference.active);
 		}
 	}
@@ -149,18 +144,18 @@ public class BossTests
 	{
 		using (Game game = Flying(5))
 		{
-			GameObject parts = Find("bridge_parts");
+			GameObject parts = Game.Find("bridge_parts");
 			parts.SendMessage("OnDamage", 4f);
-			Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1), Find("bridge_part_0").renderer.material.color);
-			Assert.Equal(1, Find("bridge_part_0").transform.childCount);
+			Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1), Game.Find("bridge_part_0").renderer.material.color);
+			Assert.Equal(1, Game.Find("bridge_part_0").transform.childCount);
 			parts.SendMessage("OnDamage", 2f);
-			Assert.NotEqual(new Color(0.2f, 0.2f, 0.2f, 1), Find("bridge_part_1").renderer.material.color);
+			Assert.NotEqual(new Color(0.2f, 0.2f, 0.2f, 1), Game.Find("bridge_part_1").renderer.material.color);
 			parts.SendMessage("OnDamage", 2f);
 			Assert.False(player_controller.s_instance.gui_info_text.gameObject.active);
 			parts.SendMessage("OnDamage", 4f);
 			game.Run("frames 30");
 			Assert.Equal("Mission Completed", player_controller.s_instance.gui_info_text.text);
-			Assert.True(Find("bridge").transform.localEulerAngles.x > 5);
+			Assert.True(Game.Find("bridge").transform.localEulerAngles.x > 5);
 		}
 	}
 
@@ -169,21 +164,21 @@ public class BossTests
 	{
 		using (Game game = Flying(5))
 		{
-			GameObject gate = Find("gate");
-			GameObject drawbridge = Find("drawbridge");
+			GameObject gate = Game.Find("gate");
+			GameObject drawbridge = Game.Find("drawbridge");
 			Assert.False(drawbridge.active);
-			EndStateTests.RunUntil(game, () => camera_movement.s_speed > 8, 1700);
+			game.RunUntil(() => camera_movement.s_speed > 8, 1700);
 			float x = player_controller.s_player_transform.position.x;
 			game.Run("down 160 300", "move 300 300", "frames 10", "up");
 			Assert.Equal(x, player_controller.s_player_transform.position.x, 1);
 			Assert.False(gate.active);
 			game.Run("frames 30");
 			Assert.True(gate.active);
-			Assert.False(Find("gate_closed").active);
-			EndStateTests.RunUntil(game, () => camera_movement.s_speed == 8, 300);
+			Assert.False(Game.Find("gate_closed").active);
+			game.RunUntil(() => camera_movement.s_speed == 8, 300);
 			game.Run("down 160 300", "move 300 300", "frames 10", "up");
 			Assert.True(player_controller.s_player_transform.position.x > x + 5);
-			EndStateTests.RunUntil(game, () => drawbridge.active, 600);
+			game.RunUntil(() => drawbridge.active, 600);
 			game.Run("frames 30");
 			Assert.InRange(drawbridge.transform.localEulerAngles.x, 10, 79);
 			game.Run("frames 60");
@@ -196,26 +191,26 @@ public class BossTests
 	{
 		using (Game game = Flying(5))
 		{
-			GameObject red = Find("light_red");
-			EndStateTests.RunUntil(game, () => red.active != Find("light_green").active, 30);
+			GameObject red = Game.Find("light_red");
+			game.RunUntil(() => red.active != Game.Find("light_green").active, 30);
 			bool red_on = red.active;
 			game.Run("frames 15");
 			Assert.NotEqual(red_on, red.active);
-			float angle = Find("windmill").transform.localEulerAngles.z;
+			float angle = Game.Find("windmill").transform.localEulerAngles.z;
 			game.Run("frames 10");
-			Assert.Equal(120, Mathf.Repeat(Find("windmill").transform.localEulerAngles.z - angle, 360), 1);
+			Assert.Equal(120, Mathf.Repeat(Game.Find("windmill").transform.localEulerAngles.z - angle, 360), 1);
 
-			EndStateTests.RunUntil(game, () => Camera.main.transform.position.z > 300, 1500);
-			Assert.Equal(player_controller.s_player_height, Find("pillar_collider_root_0").transform.position.y, 2);
-			Find("pillar_hit_box_0").SendMessage("OnDamage", 5f);
-			Assert.True(Find("pillar_0").GetComponent<destroyable>().IsDestroyed());
-			Assert.False(Find("arch").GetComponent<destroyable>().IsDestroyed());
-			Find("pillar_hit_box_1").SendMessage("OnDamage", 5f);
-			Assert.True(Find("arch").GetComponent<destroyable>().IsDestroyed());
-			Find("chimney_0").GetComponent<destroyable>().OnDamage(5);
-			Assert.False(Find("factory").GetComponent<destroyable>().IsDestroyed());
-			Find("chimney_1").GetComponent<destroyable>().OnDamage(5);
-			Assert.True(Find("factory").GetComponent<destroyable>().IsDestroyed());
+			game.RunUntil(() => Camera.main.transform.position.z > 300, 1500);
+			Assert.Equal(player_controller.s_player_height, Game.Find("pillar_collider_root_0").transform.position.y, 2);
+			Game.Find("pillar_hit_box_0").SendMessage("OnDamage", 5f);
+			Assert.True(Game.Find("pillar_0").GetComponent<destroyable>().IsDestroyed());
+			Assert.False(Game.Find("arch").GetComponent<destroyable>().IsDestroyed());
+			Game.Find("pillar_hit_box_1").SendMessage("OnDamage", 5f);
+			Assert.True(Game.Find("arch").GetComponent<destroyable>().IsDestroyed());
+			Game.Find("chimney_0").GetComponent<destroyable>().OnDamage(5);
+			Assert.False(Game.Find("factory").GetComponent<destroyable>().IsDestroyed());
+			Game.Find("chimney_1").GetComponent<destroyable>().OnDamage(5);
+			Assert.True(Game.Find("factory").GetComponent<destroyable>().IsDestroyed());
 		}
 	}
 }

@@ -29,14 +29,9 @@ public class EffectTests
 		return game;
 	}
 
-	static GameObject Find(string name)
-	{
-		return Engine.AllObjects().First(go => go.name == name);
-	}
-
 	static Material Mat(string name)
 	{
-		return Find(name).renderer.sharedMaterial;
+		return Game.Find(name).renderer.sharedMaterial;
 	}
 
 	[Fact]
@@ -48,23 +43,23 @@ public class EffectTests
 			float shadows = Mat("cloud_shadows").GetTextureOffset("_LightMap").y;
 			float glow = Mat("fire_glow").GetTextureOffset("_LightMap").x;
 			float glass = Mat("hangar_glass").GetTextureOffset("_Reflect").y;
-			float wave = Find("sea").GetComponent<MeshFilter>().sharedMesh.vertices[1].y;
+			float wave = Game.Find("sea").GetComponent<MeshFilter>().sharedMesh.vertices[1].y;
 			Vector2 sheet = Mat("fire_sheet").mainTextureOffset;
 			game.Run("frames 4");
 			Assert.NotEqual(river, Mat("river").mainTextureOffset);
 			Assert.Equal(0.1f * 4 / 30, Mathf.Repeat(Mat("cloud_shadows").GetTextureOffset("_LightMap").y - shadows, 1), 3);
 			Assert.Equal(0.5f * 4 / 30, Mathf.Repeat(Mat("fire_glow").GetTextureOffset("_LightMap").x - glow, 1), 3);
 			Assert.Equal(0.5f * 4 / 30, Mathf.Repeat(Mat("hangar_glass").GetTextureOffset("_Reflect").y - glass, 1), 3);
-			float new_wave = Find("sea").GetComponent<MeshFilter>().sharedMesh.vertices[1].y;
+			float new_wave = Game.Find("sea").GetComponent<MeshFilter>().sharedMesh.vertices[1].y;
 			Assert.NotEqual(wave, new_wave);
 			Assert.InRange(new_wave, -0.25f, 0.25f);
 			Assert.Equal(Mathf.Repeat(sheet.x + 0.25f, 1), Mat("fire_sheet").mainTextureOffset.x, 3);
 			Assert.Contains(Mat("fire_sheet").mainTextureOffset.y, new[] { 1f, 0.5f });
 
-			Material beacon = Find("beacon").renderer.material;
+			Material beacon = Game.Find("beacon").renderer.material;
 			Assert.True(beacon.GetFloat("_MainTex.rotation") > 0);
 			Assert.True(beacon.color.a > 0);
-			Assert.True(Find("flag").transform.position.x > -20);
+			Assert.True(Game.Find("flag").transform.position.x > -20);
 			game.Run("frames 30");
 			Assert.Contains(Engine.AllObjects(), go => go.name == "flag_sparks(Clone)");
 		}
@@ -76,15 +71,15 @@ public class EffectTests
 		using (Game game = Flying(null))
 		{
 			player_controller player = player_controller.s_instance;
-			Assert.True(Find("enemy_cloud").particleEmitter.particleCount > 10);
+			Assert.True(Game.Find("enemy_cloud").particleEmitter.particleCount > 10);
 			game.Run("frames 300");
 			Assert.Equal(100, player.health);
 			game.Run("down 160 300", "move 100 300");
-			EndStateTests.RunUntil(game, () => player.health < 100, 200);
+			game.RunUntil(() => player.health < 100, 200);
 			Assert.InRange(player_controller.s_player_pos.z, 105, 145);
 			game.Run("frames 90");
 			player.health = 100;
-			EndStateTests.RunUntil(game, () => player.health < 100, 200);
+			game.RunUntil(() => player.health < 100, 200);
 			Assert.InRange(player_controller.s_player_pos.z, 155, 180);
 		}
 	}
@@ -99,24 +94,24 @@ public class EffectTests
 			player.OnWeaponUpgrade();
 			player.GetActiveWeapons().EnableShooting(false);
 			game.Run("frames 10");
-			destroyable bomber = Find("bomber").GetComponent<destroyable>();
+			destroyable bomber = Game.Find("bomber").GetComponent<destroyable>();
 			bomber.transform.position = player.side_plane_left.transform.position + new Vector3(0, 0, 20);
 			game.Run("frames 10");
 			Assert.True(bomber.IsDestroyed());
 			Assert.Equal(0, globals.s_stats_killing_weapon[(int) eStatsWeaponType.SWT_FLAME]);
-			destroyable gliding = Find("bomber_gliding").GetComponent<destroyable>();
+			destroyable gliding = Game.Find("bomber_gliding").GetComponent<destroyable>();
 			gliding.transform.position = player_controller.s_player_pos + new Vector3(0, 0, 20);
 			game.Run("key Alpha3", "frames 10");
 			Assert.True(gliding.IsDestroyed());
 			Assert.Equal(1, globals.s_stats_killing_weapon[(int) eStatsWeaponType.SWT_FLAME]);
 
-			Find("chimney_0").GetComponent<destroyable>().OnForcedDestroy();
-			Find("chimney_1").GetComponent<destroyable>().OnForcedDestroy();
+			Game.Find("chimney_0").GetComponent<destroyable>().OnForcedDestroy();
+			Game.Find("chimney_1").GetComponent<destroyable>().OnForcedDestroy();
 			game.Run("frames 5");
-			Assert.True(Find("factory_smoke").active);
-			Assert.True(Find("factory_smoke").particleEmitter.particleCount > 0);
+			Assert.True(Game.Find("factory_smoke").active);
+			Assert.True(Game.Find("factory_smoke").particleEmitter.particleCount > 0);
 			game.Run("frames 100");
-			Assert.False(Find("factory_smoke").active);
+			Assert.False(Game.Find("factory_smoke").active);
 		}
 	}
 
@@ -125,19 +120,19 @@ public class EffectTests
 	{
 		using (Game game = Flying(null))
 		{
-			EndStateTests.RunUntil(game, () => Camera.main.transform.position.z >= 150, 900);
-			Find("bomber").GetComponent<destroyable>().OnDamage(5);
-			Find("bomber_gliding").GetComponent<destroyable>().OnDamage(5);
-			Assert.Contains(Find("bomber").transform.Cast<Transform>(), t => t.name == "bomber_smoke(Clone)");
+			game.RunUntil(() => Camera.main.transform.position.z >= 150, 900);
+			Game.Find("bomber").GetComponent<destroyable>().OnDamage(5);
+			Game.Find("bomber_gliding").GetComponent<destroyable>().OnDamage(5);
+			Assert.Contains(Game.Find("bomber").transform.Cast<Transform>(), t => t.name == "bomber_smoke(Clone)");
 			game.Run("frames 45");
-			Assert.InRange(Find("bomber_gliding").transform.position.y, -31, -29);
-			Assert.InRange(Find("bomber_gliding").transform.position.z - Camera.main.transform.position.z, 58, 62);
-			EndStateTests.RunUntil(game, () => !Find("bomber").active, 100);
-			Assert.False(Find("drakon_factory").active);
-			Assert.True(Find("drakon_factory_wreck").active);
+			Assert.InRange(Game.Find("bomber_gliding").transform.position.y, -31, -29);
+			Assert.InRange(Game.Find("bomber_gliding").transform.position.z - Camera.main.transform.position.z, 58, 62);
+			game.RunUntil(() => !Game.Find("bomber").active, 100);
+			Assert.False(Game.Find("drakon_factory(Clone)").active);
+			Assert.True(Game.Find("drakon_factory_wreck(Clone)").active);
 			Assert.Equal(1, globals.s_stats_killed[(int) eEnemyType.ET_BUILDING]);
-			EndStateTests.RunUntil(game, () => Find("fuel_depot").GetComponent<destroyable>().IsDestroyed(), 100);
-			Assert.True(Find("bomber_gliding").active);
+			game.RunUntil(() => Game.Find("fuel_depot").GetComponent<destroyable>().IsDestroyed(), 100);
+			Assert.True(Game.Find("bomber_gliding").active);
 		}
 	}
 
@@ -189,7 +184,7 @@ public class EffectTests
 			game.Run("press Back", "frames 40");
 			Assert.False(AdsUtils.s_ad_mob_facade.m_ad_shown);
 			GameObject.Find("airship").SendMessage("OnForcedDestroy");
-			EndStateTests.RunUntil(game, () => player_controller.s_paused, 400);
+			game.RunUntil(() => player_controller.s_paused, 400);
 			game.Run("frames 3");
 			Assert.True(AdsUtils.s_ad_mob_facade.m_ad_shown);
 			game.Run("press Continue", "frames 8");

@@ -13,19 +13,12 @@ public class EndStateTests
 		return game;
 	}
 
-	internal static void RunUntil(Game game, System.Func<bool> condition, int max_frames)
-	{
-		for (int i = 0; i < max_frames / 10 && !condition(); i++)
-			game.Run("frames 10");
-		Assert.True(condition());
-	}
-
 	// some enemies down, then the airship boss that ends the mission goes
 	static void WinMission(Game game)
 	{
-		RunUntil(game, () => globals.s_destroyed_enemies_count > 0, 1500);
+		game.RunUntil(() => globals.s_destroyed_enemies_count > 0, 1500);
 		GameObject.Find("airship").SendMessage("OnForcedDestroy");
-		RunUntil(game, () => player_controller.s_paused, 400);
+		game.RunUntil(() => player_controller.s_paused, 400);
 	}
 
 	[Fact]
@@ -74,7 +67,7 @@ public class EndStateTests
 	{
 		using (Game game = Mission(null))
 		{
-			RunUntil(game, () => PlayerPrefs.HasKey("camera_pos_z"), 2000);
+			game.RunUntil(() => PlayerPrefs.HasKey("camera_pos_z"), 2000);
 			Assert.True(player_controller.s_instance.gui_info_text.gameObject.active);
 			Assert.Equal(TextsLibrary.s_texts[(int) TextID.TEXT_MISSION_COMPLETED], player_controller.s_instance.gui_info_text.text);
 			int score = player_controller.s_player_score;
@@ -98,7 +91,7 @@ public class EndStateTests
 		using (Game game = Mission(null))
 		{
 			player_controller.s_instance.lifes_cnt = 100;
-			RunUntil(game, () => PlayerPrefs.GetInt("level_ix") == 6, 3600);
+			game.RunUntil(() => PlayerPrefs.GetInt("level_ix") == 6, 3600);
 			Assert.Equal(0, PlayerPrefs.GetInt("MissionPassedIx"));
 			Assert.Equal(1, PlayerPrefs.GetInt("MissionUnlockedIx"));
 			Assert.False(PlayerPrefs.HasKey("camera_pos_z"));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -86,6 +87,20 @@ public sealed class Game : IDisposable
 			Console.SetOut(console);
 		}
 		return output.ToString();
+	}
+
+	// runs frames, ten at a time, until the condition holds, at most max_frames
+	public void RunUntil(Func<bool> condition, int max_frames)
+	{
+		for (int i = 0; i < max_frames / 10 && !condition(); i++)
+			Run("frames 10");
+		Assert.True(condition());
+	}
+
+	// an object of the scene by name, active or not
+	public static GameObject Find(string name)
+	{
+		return Engine.AllObjects().First(go => go.name == name);
 	}
 
 	public List<GUIDrawCall> Drawn(string kind)
