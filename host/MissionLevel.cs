@@ -67,6 +67,7 @@ public static class MissionLevel
 		emitter.minEmission = emitter.maxEmission = 10;
 		emitter.rndVelocity = new Vector3(5, 5, 5);
 		emitter.oneShot = true;
+		emitter.emit = true;
 		emitter.gameObject.AddComponent<ParticleAnimator>().autodestruct = true;
 		return Engine.MakePrefab(emitter.gameObject);
 	}
@@ -254,6 +255,7 @@ public static class MissionLevel
 		body.useGravity = false;
 		player_go.AddComponent<BoxCollider>().size = new Vector3(8, 3, 8);
 		player.lifes_cnt = 3;
+		player.max_speed = 200;
 
 		player.player_weapons1 = Obj("player_weapons1", player_go.transform, Vector3.zero);
 		Transform weapons_go = GameObject.Find("1_weapons").transform;
@@ -269,7 +271,9 @@ public static class MissionLevel
 		bomb.explosion_ground = Explosion("bomb_explosion", weapons_go);
 		bomb.explosion_radius = 35;
 		bomb.layer_mask = ~(1 << c_player_layer);
-		bombs.bullet_prefab.AddComponent<ExplosionVolumetric>().explosion_radius = 35;
+		ExplosionVolumetric blast = bombs.bullet_prefab.AddComponent<ExplosionVolumetric>();
+		blast.explosion_radius = 35;
+		blast.explosion_damage = 5;
 		weapons bomb_gun = PlayerGun("bomb_1", player.player_weapons2.transform, bombs, 1);
 		bomb_gun.cannon_firerate = 0.25f;
 		bomb_gun.first_shoot_delay = 0;
@@ -629,9 +633,9 @@ public static class MissionLevel
 		bonuses.health_cnt = 2;
 		bonuses.life_cnt = 1;
 		bonuses.weapon_cnt = 2;
-		bonuses.coins_cnt = 10;
+		bonuses.coins_cnt = 1000;
 		bonuses.sw_rockets_cnt = bonuses.sw_timewarp_cnt = bonuses.sw_lighting_cnt = bonuses.sw_shield_cnt = 1;
-		bonuses.ground_coins_cnt = 4;
+		bonuses.ground_coins_cnt = 400;
 		ParticleEmitter bonus_emitter = Emitter("bonus_particler", null, 0);
 		BonusParticler particler = bonus_emitter.gameObject.AddComponent<BonusParticler>();
 		particler.sound_pick = Sound("bonus_sound", particler.transform);
@@ -727,7 +731,7 @@ public static class MissionLevel
 	{
 		GameObject checkpoint_mid = Obj("checkpoint_mid", null, new Vector3(0, 0, 420));
 		checkpoint_mid.AddComponent<checkpoint>();
-		GameObject checkpoint_end = Obj("checkpoint_end", null, new Vector3(0, 0, 900));
+		GameObject checkpoint_end = Obj("checkpoint_end", null, new Vector3(0, 0, 1500));
 		checkpoint_end.AddComponent<checkpoint>().level_end = true;
 		Trigger(movement, checkpoint_mid.transform);
 		Trigger(movement, checkpoint_end.transform);
@@ -757,7 +761,7 @@ public static class MissionLevel
 	}
 
 	// a counter the part tells when it is destroyed, running an event that sends the message to the target
-	static void OnDestroyedSend(destroyable part, GameObject target, string message)
+	static triggered_events OnDestroyedSend(destroyable part, GameObject target, string message)
 	{
 		GameObject counter = Obj(part.name + "_destroyed", null, part.transform.position);
 		part.notify_destroyed_counter = counter.AddComponent<destroyed_counter2>();
@@ -766,6 +770,7 @@ public static class MissionLevel
 		triggered_events e = counter.AddComponent<triggered_events>();
 		e.send_message_object = target;
 		e.send_message_string = message;
+		return e;
 	}
 
 	static void Set(Component c, string field, object value)
@@ -841,6 +846,9 @@ public static class MissionLevel
 		trail.active = false;
 		Event(movement, "event_boss_turrets", 500, pyramid_go, "InitTurrets");
 		Event(movement, "event_boss_init", 520, pyramid_go, "InitBoss");
+		// the camera waits at the boss until the sphere's last health part goes
+		Event(movement, "event_boss_wait", 560, null, null).camera_speed_event = true;
+		OnDestroyedSend(sphere_d, pyramid_go, string.Empty).camera_restore_speed_event = true;
 
 		GameObject airship = Obj("airship", null, new Vector3(0, 0, 900));
 		boss_vzducholod ship = airship.AddComponent<boss_vzducholod>();
@@ -862,7 +870,6 @@ public static class MissionLevel
 		ship.rocket_left = guns[2];
 		ship.rocket_right = guns[3];
 		ship.weapon_center = EnemyWeapon(Obj("airship_center_gun", airship.transform, new Vector3(0, 0, -15)), eBulletType.BULLET_FLAK, 2);
-		ship.weapon_center.gameObject.active = false;
 		foreach (string side in new string[] { "Left", "Right" })
 		{
 			destroyable engine = Part("airship_Engine" + side, airship.transform, new Vector3(side == "Left" ? -15 : 15, 0, 20), 8);
@@ -881,7 +888,10 @@ public static class MissionLevel
 				ship.vrtula_right = propeller;
 			}
 		}
-		Event(movement, "event_airship", 640, airship, "InitBoss");
+		triggered_events airship_event = Event(movement, "event_airship", 640, airship, "InitBoss");
+		airship_event.activate_objects = new GameObject[] { airship };
+		airship_event.deactivate_objects = new GameObject[] { ship.weapon_center.gameObject };
+		airship.SetActiveRecursively(false);
 
 		GameObject uboat = Obj("u_boat", null, new Vector3(-60, -130, 560));
 		boss_u_boat boat = uboat.AddComponent<boss_u_boat>();
@@ -946,8 +956,8 @@ public static class MissionLevel
 		animation.clip.name = name;
 		animation.clip.SetCurve("", typeof(Transform), property, AnimationCurve.Linear(0, 0, 2, angle));
 		animation.clip.wrapMode = wrap;
-		animation.AddClip(animation.clip, name);
 		animation.playAutomatically = false;
+		animation.AddClip(animation.clip, name);
 		return animation;
 	}
 
@@ -993,7 +1003,13 @@ public static class MissionLevel
 		destroyed_counter2 chimneys = factory.gameObject.AddComponent<destroyed_counter2>();
 		chimneys.destroyed_count = 2;
 		for (int i = 0; i < 2; i++)
-			Destroyable(Obj("chimney_" + i, null, new Vector3(-45 + 10 * i, -30, 600)), 2, eExplosionSetType.EXPLOSION_SET_FACTORY).notify_destroyed_counter = chimneys;
+		{
+			GameObject chimney = Obj("chimney_" + i, null, new Vector3(-45 + 10 * i, -30, 600));
+			Destroyable(chimney, 2, eExplosionSetType.EXPLOSION_SET_FACTORY).notify_destroyed_counter = chimneys;
+			chimney.layer = ExplosionVolumetric.s_explosive_layer;
+			chimney.AddComponent<BoxCollider>().size = new Vector3(4, 20, 4);
+			CameraCollider(chimney, new Vector3(6, 4, 6));
+		}
 
 		GameObject arch = Obj("arch", null, new Vector3(40, -40, 560));
 		Destroyable(arch, 1, eExplosionSetType.EXPLOSION_SET_FACTORY);

@@ -28,7 +28,7 @@ public class mesh_waves : MonoBehaviour
 		for (int i = 0; i < vertices.Length; i++)
 			vertices[i].y = sin_table[(int)Mathf.Floor(Mathf.Rad2Deg *
 				Mathf.Repeat(waves_speedor * Time.time + i * 2,
-				Mathf.PI * 2))] * waves_heightor;
+				Mathf.PI * 2)) % 360] * waves_heightor;
 		mesh.vertices = vertices;
 		mesh.RecalculateNormals();
 	}

@@ -26,6 +26,7 @@ public class BonusShopTests
 			game.Run("frames 380");
 			Assert.Equal(1, globals.s_stats_killed[(int) eEnemyType.ET_FORMATION]);
 			Assert.Equal(1, BonusesShown());
+			game.RunUntil(() => player_controller.s_player_coins > 0, 300);
 
 			player.health = 40;
 			int coins = player_controller.s_player_coins, lives = player.lifes_cnt, gun = player.weapon_upgrade, shield = player.special_weapons[(int) eSpecialWeaponType.SW_SHIELD].upgrade;
@@ -112,14 +113,14 @@ public class BonusShopTests
 	{
 		using (Game game = Flying())
 		{
-			player_controller.s_player_coins = 700;
 			game.Run("frames 1066", "down 160 300", "move 160 40");
 			for (int i = 0; i < 40 && !player_controller.s_paused; i++)
 				game.Run("frames 10");
 			game.Run("up", "frames 40");
 			Assert.True(player_controller.s_paused);
 			Assert.True(game.Shows("Single\nShot"));
-			game.Run("press Buy", "frames 2");
+			player_controller.s_player_coins = 700;
+			game.Run("frames 2", "press Buy", "frames 2");
 			Assert.Equal(300, player_controller.s_player_coins);
 			Assert.Equal(1, player_controller.s_instance.weapon_upgrade);
 			Assert.False(game.Button("Buy").enabled);

@@ -30,7 +30,7 @@ public class BossTests
 	[Theory]
 	[InlineData(5)]
 	[InlineData(13)]
-	public void TheTurretBossShowsItsSphereEverySecondTurretDownAndGoesWithItsLastHealthPart(int level)
+	public void TheTurretBossShowsItsSphereEverySecondTurretDownHoldsTheCameraAndGoesWithItsLastHealthPart(int level)
 	{
 		using (Game game = Flying(level))
 		{
@@ -44,37 +44,30 @@ public class BossTests
 			Assert.False(turrets[0].IsDestroyed());
 			game.RunUntil(() => turrets[0].GetComponent<turret_controller>().enabled, 200);
 			Assert.NotEqual(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
-			Kill(game, turrets[1].gameObject);
-			Assert.True(turrets[0].gameObject.active);
-			Assert.False(mover.active);
-			Kill(game, turrets[2].gameObject);
-			game.Run("frames 1");
+			// the guns, firing ahead, take the two middle turrets
+			player_controller.s_instance.GetActiveWeapons().EnableShooting(true);
+			game.RunUntil(() => mover.active, 600);
+			Assert.True(turrets[1].IsDestroyed() && turrets[2].IsDestroyed());
 			Assert.False(turrets[0].gameObject.active);
 			Assert.Equal(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
-			Assert.True(sphere.gameObject.active);
 			float sphere_y = sphere.transform.position.y;
-			sphere.OnDamage(30);
-			game.Run("frames 155");
+			game.RunUntil(() => trail.active, 200);
 			Assert.True(sphere.transform.position.y > sphere_y + 10);
-			Assert.True(trail.active);
 			Assert.Equal(2, trail.particleEmitter.particleCount);
 			Assert.NotEqual(-1, Private(sphere.GetComponent<ai_controller_spline>(), "enemy_list_ix"));
-			sphere.OnDamage(30);
-			Assert.False(trail.active);
+			game.RunUntil(() => !trail.active, 300);
 			Assert.False(sphere.gameObject.active);
-			game.Run("frames 155");
+			game.RunUntil(() => turrets[0].gameObject.active, 200);
 			Assert.False(mover.active);
-			Assert.True(turrets[0].gameObject.active);
 			Assert.True(turrets[3].gameObject.active);
 			Assert.Equal(2f, Private(turrets[3].GetComponent<weapons>(), "m_first_shoot_delay"));
-			Assert.Equal(2f, Private(turrets[3].GetComponent<weapons>(), "m_cannon_timer"));
-			Kill(game, turrets[0].gameObject);
-			Kill(game, turrets[3].gameObject);
-			game.Run("frames 155");
-			Assert.True(sphere.transform.position.y > sphere_y + 10);
-			sphere.OnDamage(30);
+			game.RunUntil(() => camera_movement.s_speed == 0, 300);
+			float camera_z = Camera.main.transform.position.z;
+			game.BeatTheTurretBoss();
 			Assert.True(sphere.IsDestroyed());
 			Assert.False(mover.active);
+			Assert.InRange(camera_z, 560, 600);
+			game.RunUntil(() => Camera.main.transform.position.z > camera_z + 20, 300);
 		}
 	}
 
@@ -84,7 +77,11 @@ public class BossTests
 		using (Game game = Flying(5))
 		{
 			boss_vzducholod ship = Game.Find("airship").GetComponent<boss_vzducholod>();
-			game.RunUntil(() => !ship.engine_left.active, 2500);
+			player_controller.s_instance.GetActiveWeapons().EnableShooting(true);
+			game.BeatTheTurretBoss();
+			player_controller.s_instance.GetActiveWeapons().EnableShooting(false);
+			game.RunUntil(() => ship.gameObject.active, 900);
+			Assert.False(ship.engine_left.active);
 			Assert.True(ship.cannon_left.IsShootingEnabled());
 			Assert.False(ship.rocket_left.gameObject.active);
 			game.Run("frames 120");
@@ -144,6 +141,7 @@ public class BossTests
 	{
 		using (Game game = Flying(5))
 		{
+			Assert.False(Game.Find("bridge").animation.isPlaying);
 			GameObject parts = Game.Find("bridge_parts");
 			parts.SendMessage("OnDamage", 4f);
 			Assert.Equal(new Color(0.2f, 0.2f, 0.2f, 1), Game.Find("bridge_part_0").renderer.material.color);
@@ -207,10 +205,16 @@ public class BossTests
 			Assert.False(Game.Find("arch").GetComponent<destroyable>().IsDestroyed());
 			Game.Find("pillar_hit_box_1").SendMessage("OnDamage", 5f);
 			Assert.True(Game.Find("arch").GetComponent<destroyable>().IsDestroyed());
+
+			// one chimney down leaves the factory; a bomb, the view slid left, takes the other and the smoke runs
 			Game.Find("chimney_0").GetComponent<destroyable>().OnDamage(5);
 			Assert.False(Game.Find("factory").GetComponent<destroyable>().IsDestroyed());
-			Game.Find("chimney_1").GetComponent<destroyable>().OnDamage(5);
-			Assert.True(Game.Find("factory").GetComponent<destroyable>().IsDestroyed());
+			game.RunUntil(() => Camera.main.transform.position.z > 480, 700);
+			game.Run("down 160 430", "move 80 430", "frames 20", "move 100 430", "frames 30", "up", "click 100 430", "click 100 430");
+			game.RunUntil(() => Game.Find("factory").GetComponent<destroyable>().IsDestroyed(), 100);
+			Assert.True(Game.Find("factory_smoke").particleEmitter.particleCount > 0);
+			game.Run("frames 100");
+			Assert.False(Game.Find("factory_smoke").active);
 		}
 	}
 }

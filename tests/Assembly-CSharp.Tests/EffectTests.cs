@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -61,7 +62,14 @@ public class EffectTests
 			Assert.True(beacon.color.a > 0);
 			Assert.True(Game.Find("flag").transform.position.x > -20);
 			game.Run("frames 30");
-			Assert.Contains(Engine.AllObjects(), go => go.name == "flag_sparks(Clone)");
+			Assert.True(Engine.AllObjects().First(go => go.name == "flag_sparks(Clone)").particleEmitter.particleCount > 0);
+
+			// the waves' angle stays inside its table at the frame where it comes round to a full turn
+			float time = 0;
+			for (int i = 0; i < 26550; i++)
+				time += 1f / 30f;
+			typeof(Time).GetField("s_time", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, time);
+			Assert.DoesNotContain("IndexOutOfRange", game.Run("frames 2"));
 		}
 	}
 
@@ -104,14 +112,6 @@ public class EffectTests
 			game.Run("key Alpha3", "frames 10");
 			Assert.True(gliding.IsDestroyed());
 			Assert.Equal(1, globals.s_stats_killing_weapon[(int) eStatsWeaponType.SWT_FLAME]);
-
-			Game.Find("chimney_0").GetComponent<destroyable>().OnForcedDestroy();
-			Game.Find("chimney_1").GetComponent<destroyable>().OnForcedDestroy();
-			game.Run("frames 5");
-			Assert.True(Game.Find("factory_smoke").active);
-			Assert.True(Game.Find("factory_smoke").particleEmitter.particleCount > 0);
-			game.Run("frames 100");
-			Assert.False(Game.Find("factory_smoke").active);
 		}
 	}
 
@@ -183,8 +183,9 @@ public class EffectTests
 			Assert.Equal(480, game.Button("Back").rect.y);
 			game.Run("press Back", "frames 40");
 			Assert.False(AdsUtils.s_ad_mob_facade.m_ad_shown);
-			GameObject.Find("airship").SendMessage("OnForcedDestroy");
-			game.RunUntil(() => player_controller.s_paused, 400);
+			player_controller.s_instance.lifes_cnt = 100;
+			game.BeatTheTurretBoss();
+			game.BeatTheAirship();
 			game.Run("frames 3");
 			Assert.True(AdsUtils.s_ad_mob_facade.m_ad_shown);
 			game.Run("press Continue", "frames 8");

@@ -13,12 +13,11 @@ public class EndStateTests
 		return game;
 	}
 
-	// some enemies down, then the airship boss that ends the mission goes
+	// the turret boss, then the airship boss that ends the mission, beaten by play
 	static void WinMission(Game game)
 	{
-		game.RunUntil(() => globals.s_destroyed_enemies_count > 0, 1500);
-		GameObject.Find("airship").SendMessage("OnForcedDestroy");
-		game.RunUntil(() => player_controller.s_paused, 400);
+		game.BeatTheTurretBoss();
+		game.BeatTheAirship();
 	}
 
 	[Fact]
@@ -86,12 +85,15 @@ public class EndStateTests
 	}
 
 	[Fact]
-	public void TheLevelEndCheckpointUnlocksTheNextMission()
+	public void TheLevelEndCheckpointPastTheAirshipsFightUnlocksTheNextMission()
 	{
 		using (Game game = Mission(null))
 		{
 			player_controller.s_instance.lifes_cnt = 100;
-			game.RunUntil(() => PlayerPrefs.GetInt("level_ix") == 6, 3600);
+			game.BeatTheTurretBoss();
+			player_controller.s_instance.GetActiveWeapons().EnableShooting(false);
+			game.RunUntil(() => PlayerPrefs.GetInt("level_ix") == 6, 6000);
+			Assert.True(GameObject.Find("airship").transform.position.z < player_controller.s_player_pos.z);
 			Assert.Equal(0, PlayerPrefs.GetInt("MissionPassedIx"));
 			Assert.Equal(1, PlayerPrefs.GetInt("MissionUnlockedIx"));
 			Assert.False(PlayerPrefs.HasKey("camera_pos_z"));
@@ -109,11 +111,14 @@ public class EndStateTests
 			game.Run("frames 3");
 			Assert.Equal(3, Application.loadedLevel);
 			Assert.True(game.Shows("Mission Completed"));
-			Assert.True(game.Shows("77"));
+			Assert.True(player_controller.s_player_coins > 77);
+			Assert.True(game.Shows(player_controller.s_player_coins.ToString()));
 			int percent = globals.s_stats_killed[1] * 100 / globals.s_stats_spawned[1];
 			Assert.True(game.Shows(percent + " %"));
 			Assert.Contains(game.Drawn("Label"), call => call.text.StartsWith("Kill Percentage:"));
 			Assert.Equal(1, gui_main_menu.s_mission_unlocked_ix);
+			Assert.Equal(6, PlayerPrefs.GetInt("level_ix"));
+			Assert.Equal(0, PlayerPrefs.GetInt("MissionPassedIx"));
 			game.Run("press Continue", "frames 8");
 			Assert.Equal(7, Application.loadedLevel);
 		}
@@ -126,8 +131,8 @@ public class EndStateTests
 		{
 			game.Run("frames 12", "click 160 400", "frames 20");
 			player_controller.s_instance.lifes_cnt = 100;
-			player_controller.s_instance.StartCoroutine(player_controller.s_instance.OnLevelWin());
-			game.Run("frames 100", "press Continue", "frames 3");
+			WinMission(game);
+			game.Run("frames 3", "press Continue", "frames 3");
 			Assert.Equal(22, Application.loadedLevel);
 			Assert.Equal(4, PlayerPrefs.GetInt("level_ix"));
 			Assert.Equal(4, PlayerPrefs.GetInt("difficulty"));

@@ -107,7 +107,7 @@ public class EnemyTests
 	{
 		using (Game game = Flying())
 		{
-			game.Run("frames 780", "click 160 300", "click 160 300", "frames 60");
+			game.Run("frames 560", "click 160 400", "click 160 400", "frames 60");
 			GameObject[] wrecks = Engine.AllObjects().Where(go => go.name == "house_wreck(Clone)" && go.active).ToArray();
 			Assert.Single(wrecks);
 			Assert.False(Engine.AllObjects().Single(go => go.name == "house(Clone)" && go.transform.position == wrecks[0].transform.position).active);

@@ -97,6 +97,36 @@ public sealed class Game : IDisposable
 		Assert.True(condition());
 	}
 
+	// the finger steers the plane's guns onto the turret boss's outer turrets, then onto its sphere, until its last
+	// health part goes and the camera, that waits at the boss, flies on
+	public void BeatTheTurretBoss()
+	{
+		RunUntil(() => camera_movement.s_speed == 0, 2600);
+		Run("down 160 430", "move 110 430");
+		RunUntil(() => Find("pyramid_turret_0").GetComponent<destroyable>().IsDestroyed(), 600);
+		Run("move 210 430");
+		RunUntil(() => Find("pyramid_turret_3").GetComponent<destroyable>().IsDestroyed(), 600);
+		Run("move 160 430");
+		RunUntil(() => camera_movement.s_speed > 0, 600);
+		Run("up");
+	}
+
+	// then onto the airship's guns on the left, those on the right, and its engines, until its last engine goes and
+	// the mission is won
+	public void BeatTheAirship()
+	{
+		boss_vzducholod ship = Find("airship").GetComponent<boss_vzducholod>();
+		RunUntil(() => ship.gameObject.active, 900);
+		Run("down 160 330", "move 100 330");
+		RunUntil(() => ship.rocket_left.GetComponent<destroyable>().IsDestroyed(), 600);
+		Run("move 220 330");
+		RunUntil(() => ship.engine_right.GetComponent<destroyable>().IsDestroyed(), 600);
+		Run("move 115 330");
+		RunUntil(() => ship.engine_left.GetComponent<destroyable>().IsDestroyed(), 600);
+		Run("up");
+		RunUntil(() => player_controller.s_paused, 400);
+	}
+
 	// an object of the scene by name, active or not
 	public static GameObject Find(string name)
 	{

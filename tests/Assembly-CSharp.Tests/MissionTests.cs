@@ -62,6 +62,12 @@ public class MissionTests
 			Assert.True(player_controller.s_player_transform.position.x > 5);
 			Assert.True(Camera.main.transform.position.x > 5);
 			Assert.True(player_controller.s_instance.GetPlaneModelTransform().localEulerAngles.z > 180);
+			// the plane keeps up with the view that slides under the finger
+			for (int i = 0; i < 60; i++)
+			{
+				game.Run("frames 1");
+				Assert.InRange(Camera.main.WorldToScreenPoint(player_controller.s_player_pos).x, 0, 320);
+			}
 		}
 	}
 

@@ -13,6 +13,7 @@ public class SurvivalTests
 			game.Restart(1);
 			game.Run("frames 1", "press New Game", "press Survival", "press Start", "frames 20", "click 160 400", "frames 20");
 			Assert.True(GameplaySurvival.s_instance.gameObject.active);
+			Assert.False(Game.Find("airship").active);
 			attack_spline follow = GameObject.Find("wave_follow").GetComponent<attack_spline>();
 			int waves = 0;
 			for (int i = 0; i < 40 && player_controller.s_instance.lifes_cnt > 0; i++)
