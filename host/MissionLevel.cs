@@ -848,7 +848,7 @@ public static class MissionLevel
 		Event(movement, "event_boss_init", 520, pyramid_go, "InitBoss");
 		// the camera waits at the boss until the sphere's last health part goes
 		Event(movement, "event_boss_wait", 560, null, null).camera_speed_event = true;
-		OnDestroyedSend(sphere_d, pyramid_go, string.Empty).camera_restore_speed_event = true;
+		OnDestroyedSend(sphere_d, null, string.Empty).camera_restore_speed_event = true;
 
 		GameObject airship = Obj("airship", null, new Vector3(0, 0, 900));
 		boss_vzducholod ship = airship.AddComponent<boss_vzducholod>();

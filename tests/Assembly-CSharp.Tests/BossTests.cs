@@ -44,12 +44,16 @@ public class BossTests
 			Assert.False(turrets[0].IsDestroyed());
 			game.RunUntil(() => turrets[0].GetComponent<turret_controller>().enabled, 200);
 			Assert.NotEqual(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
-			// the guns, firing ahead, take the two middle turrets
+			Kill(game, turrets[1].gameObject);
+			Assert.True(turrets[0].gameObject.active);
+			Assert.False(mover.active);
+			// the guns, firing ahead, take the other middle turret
 			player_controller.s_instance.GetActiveWeapons().EnableShooting(true);
 			game.RunUntil(() => mover.active, 600);
 			Assert.True(turrets[1].IsDestroyed() && turrets[2].IsDestroyed());
 			Assert.False(turrets[0].gameObject.active);
 			Assert.Equal(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
+			Assert.True(sphere.gameObject.active);
 			float sphere_y = sphere.transform.position.y;
 			game.RunUntil(() => trail.active, 200);
 			Assert.True(sphere.transform.position.y > sphere_y + 10);
@@ -61,6 +65,7 @@ public class BossTests
 			Assert.False(mover.active);
 			Assert.True(turrets[3].gameObject.active);
 			Assert.Equal(2f, Private(turrets[3].GetComponent<weapons>(), "m_first_shoot_delay"));
+			Assert.Equal(2f, Private(turrets[3].GetComponent<weapons>(), "m_cannon_timer"));
 			game.RunUntil(() => camera_movement.s_speed == 0, 300);
 			float camera_z = Camera.main.transform.position.z;
 			game.BeatTheTurretBoss();
