@@ -813,11 +813,13 @@ public static class MissionLevel
 		{
 			turrets[i] = Destroyable(Obj("pyramid_turret_" + i, pyramid_go.transform, new Vector3(-30 + 20 * i, 0, -20)), 4, eExplosionSetType.EXPLOSION_SET_TANK);
 			turrets[i].gameObject.AddComponent<ai_controller_spline>().keep_active_on_destroy = true;
-			controllers[i] = turrets[i].gameObject.AddComponent<turret_controller>();
-			controllers[i].turret_mesh = turrets[i].transform;
+			// the turret's head aims and fires; the boss switches it off while the sphere fights
+			GameObject head = Obj("pyramid_turret_head_" + i, turrets[i].transform, Vector3.zero);
+			controllers[i] = head.AddComponent<turret_controller>();
+			controllers[i].turret_mesh = head.transform;
 			controllers[i].enabled = false;
-			EnemyWeapon(turrets[i].gameObject, eBulletType.BULLET_FLAK, 1);
-			CameraCollider(turrets[i].gameObject, new Vector3(10, 4, 10));
+			EnemyWeapon(head, eBulletType.BULLET_FLAK, 1);
+			CameraCollider(turrets[i].gameObject, new Vector3(15, 4, 10));
 			OnDestroyedSend(turrets[i], pyramid_go, "OnTurretDestroyed");
 			turrets[i].gameObject.SetActiveRecursively(false);
 		}

@@ -35,6 +35,7 @@ public class BossTests
 		using (Game game = Flying(level))
 		{
 			destroyable[] turrets = Enumerable.Range(0, 4).Select(i => Game.Find("pyramid_turret_" + i).GetComponent<destroyable>()).ToArray();
+			GameObject[] heads = Enumerable.Range(0, 4).Select(i => Game.Find("pyramid_turret_head_" + i)).ToArray();
 			destroyable sphere = Game.Find("pyramid_sphere").GetComponent<destroyable>();
 			GameObject mover = Game.Find("pyramid_sphere_mover");
 			GameObject trail = Game.Find("pyramid_lightning_trail");
@@ -42,16 +43,17 @@ public class BossTests
 			game.RunUntil(() => turrets[3].gameObject.active, 2000);
 			Kill(game, turrets[0].gameObject);
 			Assert.False(turrets[0].IsDestroyed());
-			game.RunUntil(() => turrets[0].GetComponent<turret_controller>().enabled, 200);
+			game.RunUntil(() => heads[0].GetComponent<turret_controller>().enabled, 200);
 			Assert.NotEqual(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
 			Kill(game, turrets[1].gameObject);
-			Assert.True(turrets[0].gameObject.active);
+			Assert.True(heads[0].active);
 			Assert.False(mover.active);
 			// the guns, firing ahead, take the other middle turret
 			player_controller.s_instance.GetActiveWeapons().EnableShooting(true);
 			game.RunUntil(() => mover.active, 600);
 			Assert.True(turrets[1].IsDestroyed() && turrets[2].IsDestroyed());
-			Assert.False(turrets[0].gameObject.active);
+			Assert.True(turrets[1].gameObject.active && turrets[0].gameObject.active);
+			Assert.DoesNotContain(heads, head => head.active);
 			Assert.Equal(-1, Private(turrets[0].GetComponent<ai_controller_spline>(), "enemy_list_ix"));
 			Assert.True(sphere.gameObject.active);
 			float sphere_y = sphere.transform.position.y;
@@ -61,11 +63,11 @@ public class BossTests
 			Assert.NotEqual(-1, Private(sphere.GetComponent<ai_controller_spline>(), "enemy_list_ix"));
 			game.RunUntil(() => !trail.active, 300);
 			Assert.False(sphere.gameObject.active);
-			game.RunUntil(() => turrets[0].gameObject.active, 200);
+			game.RunUntil(() => heads[0].active, 200);
 			Assert.False(mover.active);
-			Assert.True(turrets[3].gameObject.active);
-			Assert.Equal(2f, Private(turrets[3].GetComponent<weapons>(), "m_first_shoot_delay"));
-			Assert.Equal(2f, Private(turrets[3].GetComponent<weapons>(), "m_cannon_timer"));
+			Assert.True(heads[3].active && !heads[1].active);
+			Assert.Equal(2f, Private(heads[3].GetComponent<weapons>(), "m_first_shoot_delay"));
+			Assert.Equal(2f, Private(heads[3].GetComponent<weapons>(), "m_cannon_timer"));
 			game.RunUntil(() => camera_movement.s_speed == 0, 300);
 			float camera_z = Camera.main.transform.position.z;
 			game.BeatTheTurretBoss();
