@@ -489,6 +489,15 @@ public static class MissionLevel
 		return spline;
 	}
 
+	// a path of the MainCamera, looking down as the scrolling camera does
+	static Spline CameraPath(string name, float duration, params Vector3[] points)
+	{
+		Spline path = Path(name, duration, points);
+		foreach (Transform node in path.transform)
+			node.rotation = Quaternion.Euler(55, 0, 0);
+		return path;
+	}
+
 	static destroyable Destroyable(GameObject go, float health, eExplosionSetType explosion_type)
 	{
 		destroyable d = go.AddComponent<destroyable>();
@@ -608,9 +617,7 @@ public static class MissionLevel
 		ground.AddComponent<BoxCollider>().size = new Vector3(2000, 2, 2000);
 
 		Turret(new Vector3(30, -40, 330));
-		Spline camera_path = Path("spline_camera", 8, new Vector3(0, 130, 200), new Vector3(40, 110, 240), new Vector3(60, 100, 280), new Vector3(0, 130, 320));
-		foreach (Transform node in camera_path.transform)
-			node.rotation = Quaternion.Euler(55, 0, 0);
+		Spline camera_path = CameraPath("spline_camera", 8, new Vector3(0, 130, 200), new Vector3(40, 110, 240), new Vector3(60, 100, 280), new Vector3(0, 130, 320));
 		movement.gameObject.AddComponent<SplineControllerEx>().DestroyAtEnd = false;
 		triggered_events camera_event = Obj("event_camera_path", null, new Vector3(0, 0, 200)).AddComponent<triggered_events>();
 		camera_event.spline_parent = camera_path;
@@ -848,9 +855,16 @@ public static class MissionLevel
 		trail.active = false;
 		Event(movement, "event_boss_turrets", 500, pyramid_go, "InitTurrets");
 		Event(movement, "event_boss_init", 520, pyramid_go, "InitBoss");
-		// the camera waits at the boss until the sphere's last health part goes
-		Event(movement, "event_boss_wait", 560, null, null).camera_speed_event = true;
-		OnDestroyedSend(sphere_d, null, string.Empty).camera_restore_speed_event = true;
+		// the camera waits at the boss until the sphere's last health part goes, on a path there, where the turrets
+		// fire, then flies a short path on
+		triggered_events wait = Event(movement, "event_boss_wait", 560, null, null);
+		wait.camera_speed_event = true;
+		wait.spline_parent = CameraPath("spline_camera_boss", 600, new Vector3(0, 130, 570), new Vector3(0, 130, 571));
+		wait.spline_main_camera = true;
+		triggered_events leave = OnDestroyedSend(sphere_d, null, string.Empty);
+		leave.camera_restore_speed_event = true;
+		leave.spline_parent = CameraPath("spline_camera_boss_leave", 1, new Vector3(0, 130, 571), new Vector3(0, 130, 579));
+		leave.spline_main_camera = true;
 
 		GameObject airship = Obj("airship", null, new Vector3(0, 0, 900));
 		boss_vzducholod ship = airship.AddComponent<boss_vzducholod>();

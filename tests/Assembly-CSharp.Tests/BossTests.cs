@@ -68,6 +68,8 @@ public class BossTests
 			Assert.True(heads[3].active && !heads[1].active);
 			Assert.Equal(2f, Private(heads[3].GetComponent<weapons>(), "m_first_shoot_delay"));
 			Assert.Equal(2f, Private(heads[3].GetComponent<weapons>(), "m_cannon_timer"));
+			game.Run("frames 1");
+			Assert.True(heads[3].GetComponent<weapons>().IsShootingEnabled());
 			game.RunUntil(() => camera_movement.s_speed == 0, 300);
 			float camera_z = Camera.main.transform.position.z;
 			game.BeatTheTurretBoss();
