@@ -183,7 +183,7 @@ public class bullet : MonoBehaviour
 		if ( follow_stop_delay != 0 )
 		{
 			yield return new WaitForSeconds( follow_stop_delay );
-			if ( ( bool )m_enemy_to_follow && gameObject.layer != 10 )
+			if ( ( bool )m_enemy_to_follow && gameObject.layer == 10 )
 			{
 				m_enemy_to_follow.SendMessage( "ClearFollowingBullet", this, SendMessageOptions.DontRequireReceiver );
 			}
@@ -265,7 +265,8 @@ public class bullet : MonoBehaviour
 					renderer_obj.enabled = false;
 				}
 				m_explosion_async = true;
-				yield return m_explosion_volumetric.StartCoroutine( m_explosion_volumetric.DoExplosionVolumetric( s_raycast_hit.point, receiver ) );
+				yield return m_explosion_volumetric.StartCoroutine( m_explosion_volumetric.DoExplosionVolumetric( ( bool )receiver ? s_raycast_hit.point : m_transform.position, receiver ) );
+				m_explosion_async = false;
 			}
 		}
 		if ( stop_on_hit || !( bool )receiver )

@@ -178,6 +178,17 @@ public class EndStateTests
 			Assert.True(bombarder.done);
 			Assert.Equal(1, PlayerPrefs.GetInt("achbombarder_0"));
 			Assert.Equal(bombarder.short_name, player_controller.s_instance.gui_info_text.text);
+			// the percentage ones: not for a few kills, for 95 % of the enemies and 80 % with the flamethrower
+			AchievementMy cleaner = Achievements.s_achievements.Single(a => a.identifier == "cleaner_0");
+			AchievementMy pyromaniac = Achievements.s_achievements.Single(a => a.identifier == "sw_flame_0");
+			globals.s_spawned_enemies_count = 100;
+			globals.s_stats_killed[(int) eEnemyType.ET_ALL] = 5;
+			globals.s_stats_killing_weapon[(int) eStatsWeaponType.SWT_FLAME] = 5;
+			game.Run("frames 300");
+			Assert.False(cleaner.done || pyromaniac.done);
+			globals.s_stats_killed[(int) eEnemyType.ET_ALL] = 95;
+			globals.s_stats_killing_weapon[(int) eStatsWeaponType.SWT_FLAME] = 80;
+			game.RunUntil(() => cleaner.done && pyromaniac.done, 600);
 			game.Restart(1, () => globals.s_use_achievements = true);
 			game.Run("frames 1", "press Achievements");
 			Assert.True(Achievements.s_achievements.Single(a => a.identifier == "bombarder_0").done);

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +41,22 @@ public class EnemyTests
 			Assert.True(first.transform.position.x != start.x);
 			game.Run("frames 216");
 			Assert.All(wave, go => Assert.False(go.active));
+		}
+	}
+
+	[Fact]
+	public void PlanesMadeOnDemandLeaveTheActiveEnemiesWhenTheyGo()
+	{
+		using (Game game = new Game(5, () => gui_main_menu.s_initialized = true))
+		{
+			Game.Find("enemy_plane").GetComponent<EnemyInfo>().dynamic_spawn = true;
+			game.Run("frames 12", "click 160 400", "frames 20");
+			HoldFire();
+			game.Run("frames 260");
+			Assert.Equal(3, Active("enemy_plane(Clone)").Length);
+			game.Run("frames 246");
+			int active_cnt = (int) typeof(EnemyManager).GetField("s_active_enemy_cnt", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			Assert.Equal(Engine.AllObjects().Count(go => go.active && go.GetComponent<EnemyInfo>()), active_cnt);
 		}
 	}
 
@@ -99,6 +116,13 @@ public class EnemyTests
 			float y = falling.transform.position.y;
 			game.Run("frames 10");
 			Assert.True(falling.transform.position.y < y);
+			// a house in its way: it crashes there, above the ground
+			GameObject house = Engine.AllObjects().First(go => go.name == "house(Clone)");
+			house.transform.position = new Vector3(falling.transform.position.x, -20, falling.transform.position.z);
+			house.GetComponent<BoxCollider>().size = new Vector3(60, 10, 60);
+			game.Run("frames 60");
+			Assert.False(falling.active);
+			Assert.True(falling.transform.position.y > -30);
 		}
 	}
 
@@ -112,6 +136,19 @@ public class EnemyTests
 			Assert.Single(wrecks);
 			Assert.False(Engine.AllObjects().Single(go => go.name == "house(Clone)" && go.transform.position == wrecks[0].transform.position).active);
 			Assert.Equal(1, globals.s_stats_killed[(int) eEnemyType.ET_BUILDING]);
+		}
+	}
+
+	[Fact]
+	public void ABombWhoseTimerEndsInTheAirBlastsWhereItIs()
+	{
+		using (Game game = Flying())
+		{
+			game.Run("frames 528");
+			foreach (bullet bomb in Engine.AllObjects().Where(go => go.name == "player_bombs_bullet(Clone)").Select(go => go.GetComponent<bullet>()))
+				bomb.explosion_timer = 0.6f;
+			game.Run("click 160 400", "click 160 400", "frames 60");
+			Assert.Single(Engine.AllObjects(), go => go.name == "house_wreck(Clone)" && go.active);
 		}
 	}
 

@@ -47,7 +47,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.short_name = "Cleaner \"Green Fox 1\"";
             tmp_ach.identifier = "cleaner_0";
             tmp_ach.text_1 = "Destroy 95 % of enemies";
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 95;
             tmp_ach.mission_ix = 0;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.icon = this.icon_95_percent_enemies;
@@ -58,7 +58,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.identifier = "sw_flame_0";
             tmp_ach.text_1 = "Destroy 80 % of enemies with FlameThrower";
             tmp_ach.weapon_type = eStatsWeaponType.SWT_FLAME;
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 80;
             tmp_ach.mission_ix = 0;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.icon = this.icon_sw_flamethrower;
@@ -79,7 +79,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.short_name = "Cleaner \"Green Fox 2\"";
             tmp_ach.identifier = "cleaner_1";
             tmp_ach.text_1 = "Destroy 95 % of enemies";
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 95;
             tmp_ach.mission_ix = 1;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.icon = this.icon_95_percent_enemies;
@@ -90,7 +90,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.identifier = "sw_flame_1";
             tmp_ach.text_1 = "Destroy 80 % of enemies with FlameThrower";
             tmp_ach.weapon_type = eStatsWeaponType.SWT_FLAME;
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 80;
             tmp_ach.mission_ix = 1;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.icon = this.icon_sw_flamethrower;
@@ -111,7 +111,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.short_name = "Cleaner \"White Storm 1\"";
             tmp_ach.identifier = "cleaner_2";
             tmp_ach.text_1 = "Destroy 95 % of enemies";
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 95;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.mission_ix = 2;
             tmp_ach.icon = this.icon_95_percent_enemies;
@@ -198,7 +198,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.text_1 = "Destroy 80 % of enemies with Lightning";
             tmp_ach.weapon_type = eStatsWeaponType.SWT_LIGHTNING;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 80;
             tmp_ach.mission_ix = 7;
             tmp_ach.icon = this.icon_sw_lightning;
             tmp_list.Add( tmp_ach );
@@ -229,7 +229,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.short_name = "Survival Cleaner \"Green Fox 1\"";
             tmp_ach.identifier = "survival_cleaner_0";
             tmp_ach.text_1 = "Destroy 95 % of enemies";
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 95;
             tmp_ach.mission_ix = 0;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.icon = this.icon_95_percent_enemies;
@@ -241,7 +241,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.identifier = "survival_sw_flame_0";
             tmp_ach.text_1 = "Destroy 80 % of enemies with FlameThrower";
             tmp_ach.weapon_type = eStatsWeaponType.SWT_FLAME;
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 80;
             tmp_ach.mission_ix = 0;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.icon = this.icon_sw_flamethrower;
@@ -263,7 +263,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.short_name = "Survival Cleaner \"White Storm 1\"";
             tmp_ach.identifier = "survival_cleaner_2";
             tmp_ach.text_1 = "Destroy 95 % of enemies";
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 95;
             tmp_ach.mission_ix = 2;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.icon = this.icon_95_percent_enemies;
@@ -275,7 +275,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.identifier = "survival_sw_flame_2";
             tmp_ach.text_1 = "Destroy 80 % of enemies with FlameThrower";
             tmp_ach.weapon_type = eStatsWeaponType.SWT_FLAME;
-            tmp_ach.condition_count = 2;
+            tmp_ach.condition_count = 80;
             tmp_ach.mission_ix = 2;
             tmp_ach.achievement_type = eAchievementsType.AT_PERCENTAGE;
             tmp_ach.icon = this.icon_sw_flamethrower;
@@ -362,7 +362,7 @@ public class Achievements : MonoBehaviour
                 else if ( ach.achievement_type == eAchievementsType.AT_PERCENTAGE )
                 {
                     if ( ach.enemy_type == eEnemyType.ET_ENEMY && globals.s_spawned_enemies_count != 0 )
-                        if ( ( 100 * globals.s_stats_killed[(int)eEnemyType.ET_ENEMY] ) / globals.s_spawned_enemies_count 
+                        if ( ( 100 * globals.s_stats_killed[(int)eEnemyType.ET_ALL] ) / globals.s_spawned_enemies_count 
                                 >= ach.condition_count )
                         {
                             ach.percentage = 100;

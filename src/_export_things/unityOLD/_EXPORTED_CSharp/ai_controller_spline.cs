@@ -348,7 +348,7 @@ public class ai_controller_spline : MonoBehaviour
 			// hit ocean or some terrain
 			if (other.gameObject.layer == 0 || other.gameObject.layer == 4 || 
 			    	other.gameObject.layer == ExplosionVolumetric.s_autoactivate_recursive_layer ||
-			    	((ExplosionVolumetric.s_explosion_mask & other.gameObject.layer) != 0))
+			    	((ExplosionVolumetric.s_explosion_mask & (1 << other.gameObject.layer)) != 0))
 			{				
 				if (m_enemy_info && m_enemy_info.IsAirplane() && ExplosionSetList.s_instance.falling_sound_plane)
 					ExplosionSetList.s_instance.falling_sound_plane.Stop();

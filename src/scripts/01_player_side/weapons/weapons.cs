@@ -131,9 +131,10 @@ public class weapons : MonoBehaviour
 	}
 	public virtual void OnCannonFire()
 	{
-		if(spread_cnt != 0 && spread_rot_time>0 && m_spread_rot_time==0)
+		if(spread_cnt != 0 && spread_rot_time>0)
 		{
-			StartCoroutine_Auto( SpreadCannonFire() );
+			if(m_spread_rot_time==0)
+				StartCoroutine_Auto( SpreadCannonFire() );
 		}
 		else
 		{
@@ -299,7 +300,7 @@ public class weapons : MonoBehaviour
 			if(bullet_particle)
 			{
 				m_bullet_particle_transform.position = cannon_transform.position;
-				m_bullet_particle_transform.rotation = cannon_transform.rotation;
+				m_bullet_particle_transform.rotation = cannon_transform.rotation * Quaternion.Euler(0, m_angle_offset, 0);
 				bullet_particle.Emit(1);
 			}
 			else
@@ -326,7 +327,7 @@ public class weapons : MonoBehaviour
 						s_cannon_pos = ray.GetPoint(dist);
 						var dir = m_enemy_plane.position - s_cannon_pos;
 						if(bullet_particle)
-							dir.z += camera_movement.s_speed * dir.magnitude / bullet_particle.localVelocity.z;
+							dir.z += camera_movement.s_speed * dir.magnitude / (bullet_speed != 0 ? bullet_speed : bullet_particle.localVelocity.z);
 						var rot = new Quaternion();
 						rot.SetLookRotation(dir);
 						if(bullet_particle)
@@ -415,7 +416,7 @@ public class weapons : MonoBehaviour
 				{
 					var dir = m_enemy_plane.position - cannon_transform.position;
 					if(bullet_particle)
-						dir.z += camera_movement.s_speed * dir.magnitude / bullet_particle.localVelocity.z;
+						dir.z += camera_movement.s_speed * dir.magnitude / (bullet_speed != 0 ? bullet_speed : bullet_particle.localVelocity.z);
 					
 					dir.Normalize();
 					var rot = new Quaternion();

@@ -110,7 +110,7 @@ public class EnemyInfo : MonoBehaviour
 		{
 			GameObject spawn_obj = ((GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)(this.gameObject), Vector3.zero, Quaternion.identity));
 			spawned_enemy = (EnemyInfo)spawn_obj.GetComponent(typeof(EnemyInfo));
-			this.m_enemy_ix = EnemyManager.SpawnDynamicEnemy(spawned_enemy);
+			spawned_enemy.m_enemy_ix = EnemyManager.SpawnDynamicEnemy(spawned_enemy);
 		}
 		else
 		{

@@ -219,7 +219,7 @@ public class BonusManager : MonoBehaviour
 					int num4 = 2;
 					if (num3 >= 200f)
 					{
-						num4 = 5;
+						num4 = 7;
 					}
 					else if (num3 >= 100f)
 					{

@@ -263,7 +263,7 @@ public class destroyable : MonoBehaviour {
           --globals.s_plane_fall_down_cnt ; 
           if(globals.s_plane_fall_down_cnt == 0) {
             if(globals.s_plane_fall_down_freq > 1)
-              globals.s_plane_fall_down_cnt = globals.s_plane_fall_down_freq + Random.Range(-1,1) ;
+              globals.s_plane_fall_down_cnt = globals.s_plane_fall_down_freq + Random.Range(-1,2) ;
             else
               globals.s_plane_fall_down_cnt = globals.s_plane_fall_down_freq ;
               
