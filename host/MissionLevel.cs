@@ -313,7 +313,6 @@ public static class MissionLevel
 		lightning.stats_weapon_type = eStatsWeaponType.SWT_LIGHTNING;
 		BulletsManager bolts = Pool("player_lightning", weapons_go, 12, 90, c_player_layer, false);
 		bullet bolt = bolts.bullet_prefab.GetComponent<bullet>();
-		bolt.follow_player = 8;
 		bolt.damage = 3;
 		bolt.lighting_bolt = bolts.bullet_prefab.AddComponent<LightingBoltSimple>();
 		bolt.lighting_bolt.bolt = Obj("bolt", bolts.bullet_prefab.transform, Vector3.zero).transform;
@@ -386,7 +385,7 @@ public static class MissionLevel
 		gun.cannon_firerate = lightning ? 6 : 5;
 		gun.first_shoot_delay = 0;
 		bullet b = pool.bullet_prefab.GetComponent<bullet>();
-		b.follow_player = 6;
+		b.follow_player = lightning ? 8 : 6;
 		b.layer_mask = ~(1 << c_player_layer);
 		return gun;
 	}
@@ -671,13 +670,13 @@ public static class MissionLevel
 		clipper.renderer_list_check_in = new MyRendererInfo[2];
 		for (int i = 0; i < 2; i++)
 		{
-			GameObject lamp = Obj("lamp_" + i, null, new Vector3(-60 + 120 * i, -35, 260 + 20 * i));
+			GameObject lamp = Obj("lamp_" + i, null, new Vector3(-60 + 120 * i, -35, 420 + 20 * i));
 			lamp.AddComponent<MeshRenderer>();
 			lamp.AddComponent<CoronaActivator>().corona_type = i;
 			clipper.renderer_list_check_in[i] = new MyRendererInfo();
 			clipper.renderer_list_check_in[i].m_object = lamp;
-			clipper.renderer_list_check_in[i].m_min_z = lamp.transform.position.z - 200;
-			clipper.renderer_list_check_in[i].m_max_z = lamp.transform.position.z + 40;
+			clipper.renderer_list_check_in[i].m_min_z = lamp.transform.position.z - 10;
+			clipper.renderer_list_check_in[i].m_max_z = lamp.transform.position.z + 10;
 		}
 		clipper.renderer_list_check_out = clipper.renderer_list_check_in;
 

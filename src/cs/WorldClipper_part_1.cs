@@ -27,7 +27,6 @@ public class WorldClipper : MonoBehaviour {
   public virtual void Awake() {
     s_instance = this;
     if (PlatformUtils.IsLandscape()) clip_far = clip_far + 80f;
-    clip_far = 0;
   }
 
   public virtual void OnPlayerInitialized() {
@@ -62,7 +61,7 @@ public class WorldClipper : MonoBehaviour {
       l_root.gameObject.SetActiveRecursively(_visible);
     }
     else if (obj_renderer.m_object.layer == 22) {
-      if (_visible) obj_renderer.m_object.transform.parent.gameObject.active = true;
+      if (_visible) obj_renderer.m_object.transform.parent.gameObject.SetActiveRecursively(true);
       else obj_renderer.m_object.transform.parent.gameObject.SetActiveRecursively(false);
     }
     else {

@@ -9,7 +9,7 @@ public class activator_loop : MonoBehaviour {
 
   bool m_activation = true;
 
-  public virtual void Start() { InvokeRepeating("ActivateObjects", 1f, time_interval); }
+  public virtual void OnEnable() { InvokeRepeating("ActivateObjects", 1f, time_interval); }
 
   public virtual void ActivateObjects() {
     GameObject[] array = activate_objects;

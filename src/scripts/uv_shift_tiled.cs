@@ -24,7 +24,7 @@ public class uv_shift_tiled : MonoBehaviour
 		m_u_tile_shift = 1.0f / u_tiles;
 		m_v_tile_shift = 1.0f / v_tiles;
 		
-		m_one_frame_time = 1.0f / (u_tiles * v_tiles);
+		m_one_frame_time = anim_time / (u_tiles * v_tiles);
 		m_frame_time = m_one_frame_time;
 		m_frame = 0;
 	}

@@ -157,15 +157,20 @@ public class BonusShopTests
 	[Fact]
 	public void LampsAddTheirGlowInViewAndRemoveItBehind()
 	{
-		using (Game game = Flying())
+		using (Game game = new Game(5, () => gui_main_menu.s_initialized = true))
 		{
+			// the second lamp stands on a post that the clipper hides and shows whole (layer 22)
+			GameObject lamp = Game.Find("lamp_1");
+			lamp.transform.parent = new GameObject("lamp_post").transform;
+			lamp.layer = 22;
+			game.Run("frames 12", "click 160 400", "frames 20");
 			ParticleEmitter coronas = GameObject.Find("corona_particler").GetComponent<ParticleEmitter>();
 			Assert.Equal(0, coronas.particleCount);
 			game.Run("frames 360");
 			Assert.Equal(1, coronas.particleCount);
 			game.Run("frames 100");
 			Assert.Equal(2, coronas.particleCount);
-			game.Run("frames 800");
+			game.Run("frames 1200");
 			Assert.Equal(0, coronas.particleCount);
 		}
 	}

@@ -174,6 +174,15 @@ public class BossTests
 			GameObject gate = Game.Find("gate");
 			GameObject drawbridge = Game.Find("drawbridge");
 			Assert.False(drawbridge.active);
+			// an event with a clip and no path plays the clip
+			GameObject weave = new GameObject("event_weave");
+			weave.AddComponent<Animation>();
+			triggered_events weave_event = weave.AddComponent<triggered_events>();
+			weave_event.spline_contr_ex = weave.AddComponent<SplineControllerEx>();
+			weave_event.anim_clip = Game.Find("wave_follow").GetComponent<attack_spline>().anim_clip;
+			weave_event.OnTriggerEnterMy();
+			game.Run("frames 3");
+			Assert.True(weave.transform.localPosition.x < -10);
 			game.RunUntil(() => camera_movement.s_speed > 8, 1700);
 			float x = player_controller.s_player_transform.position.x;
 			game.Run("down 160 300", "move 300 300", "frames 10", "up");

@@ -72,6 +72,16 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void OnATallIPhoneTheViewSlidesUnderTheFingerNearTheEdge()
+	{
+		using (Game game = new Game(5, () => { gui_main_menu.s_initialized = true; Application.s_platform = RuntimePlatform.IPhonePlayer; Screen.s_width = 640; Screen.s_height = 1136; }))
+		{
+			game.Run("frames 12", "click 320 800", "frames 20", "down 320 600", "move 600 600", "frames 10");
+			Assert.True(Camera.main.transform.position.x > 5);
+		}
+	}
+
+	[Fact]
 	public void EachControlTypeSteersThePlane()
 	{
 		foreach (string[] steer in new[] {

@@ -46,7 +46,7 @@ public static class PlatformUtils
 
 	public static bool IsiPad()
 	{
-		return IsIPhoneOrIPad() && Mathf.Max(Screen.width, Screen.height) >= 1024;
+		return IsIPhoneOrIPad() && SystemInfo.deviceModel.StartsWith("iPad");
 	}
 
 	// fits the design to the screen: the width in portrait (the spare height goes below), the height otherwise,

@@ -153,6 +153,7 @@ public partial class camera_movement : MonoBehaviour {
 			}
 			yield return null;
 		}
+		s_speed = new_speed;
 	}
 	public virtual void CalcEnemiesCount() {
 		globals.s_spawned_enemies_count = 0;

@@ -548,7 +548,7 @@ public class gui_main_menu : MonoBehaviour
 	public virtual void UpdateAchievementSelect()
 	{
 		int mouse_y = (int)(PlatformUtils.GetScreenHeight() - Input.mousePosition.y);
-		int list_height = (int)((Achievements.s_achievements.Length * 50 + 50) * 1.6f);
+		int list_height = (int)PlatformUtils.GuiRect((float)0, (float)0, (float)310, (float)(Achievements.s_achievements.Length * 40 + 50)).height;
 		Rect pr = PlatformUtils.GuiRect((float)0,(float)30,(float)320,(float)400);
 		if (Input.GetMouseButtonDown(0))
 		{
@@ -948,12 +948,12 @@ public class gui_main_menu : MonoBehaviour
 			yield break;
 		}
 		GUI.DrawTexture(PlatformUtils.GuiRect((float)0, (float)0, (float)320, (float)480), full_version_texture);
-		if (GUI.Button(new Rect((float)120,(float)420,(float)200,(float)60), "Visit AirAttack\nweb page", new GUIStyle("button_small")))
+		if (GUI.Button(PlatformUtils.GuiRect((float)120,(float)420,(float)200,(float)60), "Visit AirAttack\nweb page", new GUIStyle("button_small")))
 		{
 			Application.OpenURL("http://www.studio.example/airattacklite.html");
 			yield break;
 		}
-		if (GUI.Button(new Rect((float)5,(float)420,(float)110,(float)60), "Back", new GUIStyle("button_small")))
+		if (GUI.Button(PlatformUtils.GuiRect((float)5,(float)420,(float)110,(float)60), "Back", new GUIStyle("button_small")))
 		{
 			this.m_menu_type = eMenuType.MENU_MAINMENU;
 			yield break;

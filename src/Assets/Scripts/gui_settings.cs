@@ -369,6 +369,7 @@ public class gui_settings : MonoBehaviour {
 		{
 			if(m_prev_sound_volume != m_sound_volume)
 			{
+				ApplySoundVolume();
 				button_sound.Play();
 			}
 		}

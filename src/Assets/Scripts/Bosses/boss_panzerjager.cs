@@ -34,7 +34,7 @@ public class boss_panzerjager : MonoBehaviour
 
 
 		float rot_y = m_transform.eulerAngles.y;
-        float rot_y_delta = rot_y - m_prev_rot_y;
+        float rot_y_delta = Mathf.DeltaAngle(m_prev_rot_y, rot_y);
 
         uv_shift_left.u_shift -= rot_y_delta * 0.5f;
         uv_shift_right.u_shift += rot_y_delta * 0.5f;

@@ -46,7 +46,7 @@ public class shop_trigger : MonoBehaviour
 				m_lerp -= Time.deltaTime*0.75f;
 			}
 			else	{
-				m_lerp = 3f; m_state = 1;
+				m_lerp = stay_time; m_state = 1;
 			}
 		}
 		if (m_state == 1)	{

@@ -90,7 +90,7 @@ public class triggered_events : MonoBehaviour
                 StartCoroutine(DeactivateObjectsDelayed());
             else
                 for (i = 0; i < deactivate_objects.Length; ++i)                    deactivate_objects[i].SetActiveRecursively(false);
-        if (spline_parent != null)	{
+        if (spline_parent != null || anim_clip != null)	{
             if (spline_main_camera)
                 spline_contr_ex = camera_movement.s_instance.gameObject.GetComponent(typeof(SplineControllerEx)) as SplineControllerEx;
             if (spline_contr_ex != null)	{
