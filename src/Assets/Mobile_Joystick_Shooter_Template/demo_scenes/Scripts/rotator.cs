@@ -34,7 +34,7 @@ public class rotator : MonoBehaviour
     public virtual void  Update ()
     {
     	if (!alive || rot_object == null)	return;
-		if (rot_acc != 0)	rot_speed -= rot_speed*Time.deltaTime;
+		if (rot_acc != 0)	rot_speed = Mathf.MoveTowards(rot_speed, 0, -rot_acc);
     	rot_object.Rotate(rot_axis*(360.0f*rot_speed*Time.deltaTime));
     }
     

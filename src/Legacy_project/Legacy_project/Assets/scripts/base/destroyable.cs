@@ -84,6 +84,7 @@ public class destroyable : MonoBehaviour {
   private bool m_inside_undestroyable_coroutine = false;
   
   private Material m_shared_shadow_material;
+  private Material m_alpha_material;
 
   // Use this for initialization
   public virtual void Awake () {
@@ -214,6 +215,7 @@ public class destroyable : MonoBehaviour {
   public virtual void SetDefaultMaterial() {
     if(!mesh_renderer) return;
     
+    if(m_alpha_material) Destroy(m_alpha_material);
     mesh_renderer.sharedMaterial = m_shared_material ;
     if(mesh_renderer_list.Length !=0) {
       foreach(Renderer r in mesh_renderer_list)
@@ -476,6 +478,7 @@ public class destroyable : MonoBehaviour {
     }
     
     
+    m_alpha_material = mesh_renderer.material ;
       
     if(material_burned){ 
       mesh_renderer.sharedMaterial = material_burned ;
