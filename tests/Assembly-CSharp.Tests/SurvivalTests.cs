@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,24 @@ public class SurvivalTests
 			game.Restart(1);
 			game.Run("frames 1", "press New Game");
 			Assert.True(game.Shows("Score: " + score + "       Kill Percentage: " + kill_percentage + "%"));
+		}
+	}
+
+	[Fact]
+	public void ASurvivalMissionIsCompletedByWavesDestroyedWholeNotByAFewKills()
+	{
+		using (Game game = new Game(1))
+		{
+			PlayerPrefs.SetInt("MissionUnlockedIx", 1);
+			PlayerPrefs.SetInt("MissionPassedIx", 0);
+			game.Restart(1, () => globals.s_use_achievements = true);
+			game.Run("frames 1", "press New Game", "press Survival", "press Start", "frames 20", "click 160 400");
+			AchievementMy completed = Achievements.s_achievements.Single(a => a.identifier == "survival_completed_0");
+			globals.s_stats_killed[(int) eEnemyType.ET_U2] = 10;
+			game.Run("frames 100");
+			Assert.False(completed.done);
+			globals.s_stats_killed[(int) eEnemyType.ET_FORMATION] = 10;
+			game.RunUntil(() => completed.done, 100);
 		}
 	}
 }

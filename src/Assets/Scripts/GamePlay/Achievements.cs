@@ -219,6 +219,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.short_name = "Survival \"Green Fox 1\"";
             tmp_ach.identifier = "survival_completed_0";
             tmp_ach.text_1 = "Complete Mission in Survival mode";
+            tmp_ach.enemy_type = eEnemyType.ET_FORMATION;
             tmp_ach.condition_count = 10;
             tmp_ach.mission_ix = 0;
             tmp_ach.icon = this.icon_95_percent_enemies;
@@ -253,6 +254,7 @@ public class Achievements : MonoBehaviour
             tmp_ach.short_name = "Survival \"White Storm 1\"";
             tmp_ach.identifier = "survival_completed_2";
             tmp_ach.text_1 = "Complete Mission in Survival mode";
+            tmp_ach.enemy_type = eEnemyType.ET_FORMATION;
             tmp_ach.condition_count = 10;
             tmp_ach.mission_ix = 2;
             tmp_ach.icon = this.icon_95_percent_enemies;
