@@ -1006,7 +1006,7 @@ public static class MissionLevel
 		speed.animation_list = new Animation[] { Turning(windmill, "turn", "localEulerAngles.z", 360, WrapMode.Loop) };
 		speed.anim_speed = 2;
 
-		// a drawbridge hidden until its event shows it and lowers it
+		// a drawbridge that its AnimSpeedSet hides at start, until its event shows it and lowers it
 		GameObject drawbridge = Obj("drawbridge", null, new Vector3(0, -40, 600));
 		AnimSpeedSet lowering = drawbridge.AddComponent<AnimSpeedSet>();
 		lowering.animation_list = new Animation[] { Turning(drawbridge, "lower", "localEulerAngles.x", 80, WrapMode.Once) };
