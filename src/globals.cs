@@ -215,7 +215,6 @@ public class globals : MonoBehaviour
 				else
 					m_enemies_count[(int)eActiveEnemyType.AET_ENEMY_ALL]++;	
 				
-				m_enemies_count[(int)eActiveEnemyType.AET_BULLET]++;
 				return i;
 			}
 		return -1;		
@@ -233,7 +232,6 @@ public class globals : MonoBehaviour
 				m_enemies_count[(int)eActiveEnemyType.AET_PLAYER_ALL]--;
 			else
 				m_enemies_count[(int)eActiveEnemyType.AET_ENEMY_ALL]--;
-			m_enemies_count[(int)eActiveEnemyType.AET_BULLET]--;
 		}
 	}
 	
